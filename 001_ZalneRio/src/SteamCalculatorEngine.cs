@@ -771,6 +771,7 @@ namespace ZalneRio
                     if ((BoundariesHelper.GetRegionPT(p4, t4)) == "2")
                         result = IAWPS.Region2.PT2.CalcPT2(p4, t4, outputCode, false);
                     break;
+                case "3":
                 case "3a":
                     double p5 = IAWPS.Region3.PHS3.CalcPHS3a(h, s);
                     double t5 = IAWPS.Region3.TPH3.CalcTPH3a(p5, h);

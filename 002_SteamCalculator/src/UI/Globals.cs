@@ -75,8 +75,8 @@ namespace SteamCalculator.UI
                     p.MaxValidMetric = 800;                    
                     // English limits are derived from the metric ones through the converter, so
                     // only the metric range needs editing.
-                    p.MinValidEnglish = UMSConverter.TemperatureTo(p.MinValidMetric, Unit.english);
-                    p.MaxValidEnglish = UMSConverter.TemperatureTo(p.MaxValidMetric, Unit.english);                    
+                    p.MinValidEnglish = UMSConverter.TemperatureTo(p.MinValidMetric, (int)UnitsMeasurementSystems.English);
+                    p.MaxValidEnglish = UMSConverter.TemperatureTo(p.MaxValidMetric, (int)UnitsMeasurementSystems.English);                    
                     _parametersDictionary.Add(p.Code, p);
 
                     // A fresh object is needed for each entry. Reusing one instance would make
@@ -88,8 +88,8 @@ namespace SteamCalculator.UI
                     p.UMEnglish = "psia";
                     p.MinValidMetric = 0.611657;
                     p.MaxValidMetric = 100000;
-                    p.MinValidEnglish = UMSConverter.PressureTo(p.MinValidMetric, Unit.english);
-                    p.MaxValidEnglish = UMSConverter.PressureTo(p.MaxValidMetric, Unit.english);
+                    p.MinValidEnglish = UMSConverter.PressureTo(p.MinValidMetric, (int)UnitsMeasurementSystems.English);
+                    p.MaxValidEnglish = UMSConverter.PressureTo(p.MaxValidMetric, (int)UnitsMeasurementSystems.English);
                     _parametersDictionary.Add(p.Code, p);
 
                     p = new Parameter();
@@ -99,8 +99,8 @@ namespace SteamCalculator.UI
                     p.UMEnglish = "Btu/lb";
                     p.MinValidMetric = -0.041587373;
                     p.MaxValidMetric = 4500;
-                    p.MinValidEnglish = UMSConverter.EnthalpyTo(p.MinValidMetric, Unit.english);
-                    p.MaxValidEnglish = UMSConverter.EnthalpyTo(p.MaxValidMetric, Unit.english);
+                    p.MinValidEnglish = UMSConverter.EnthalpyTo(p.MinValidMetric, (int)UnitsMeasurementSystems.English);
+                    p.MaxValidEnglish = UMSConverter.EnthalpyTo(p.MaxValidMetric, (int)UnitsMeasurementSystems.English);
                     _parametersDictionary.Add(p.Code, p);
 
                     p = new Parameter();
@@ -110,8 +110,8 @@ namespace SteamCalculator.UI
                     p.UMEnglish = "Btu/lb/°F";
                     p.MinValidMetric = -0.00015455;
                     p.MaxValidMetric = 12.0;
-                    p.MinValidEnglish = UMSConverter.EntropyTo(p.MinValidMetric, Unit.english);
-                    p.MaxValidEnglish = UMSConverter.EntropyTo(p.MaxValidMetric, Unit.english);
+                    p.MinValidEnglish = UMSConverter.EntropyTo(p.MinValidMetric, (int)UnitsMeasurementSystems.English);
+                    p.MaxValidEnglish = UMSConverter.EntropyTo(p.MaxValidMetric, (int)UnitsMeasurementSystems.English);
                     _parametersDictionary.Add(p.Code, p);
 
                     p = new Parameter();
@@ -143,8 +143,8 @@ namespace SteamCalculator.UI
                     p.UMEnglish = "Btu/lb";
                     p.MinValidMetric = -0.042199;
                     p.MaxValidMetric = 4000.0;
-                    p.MinValidEnglish = UMSConverter.InternalEnergyTo(p.MinValidMetric, Unit.english);
-                    p.MaxValidEnglish = UMSConverter.InternalEnergyTo(p.MaxValidMetric, Unit.english);
+                    p.MinValidEnglish = UMSConverter.InternalEnergyTo(p.MinValidMetric, (int)UnitsMeasurementSystems.English);
+                    p.MaxValidEnglish = UMSConverter.InternalEnergyTo(p.MaxValidMetric, (int)UnitsMeasurementSystems.English);
                     _parametersDictionary.Add(p.Code, p);
 
                     p = new Parameter();
@@ -168,8 +168,8 @@ namespace SteamCalculator.UI
                     p.UMEnglish = "ft3/lb";
                     p.MinValidMetric = 0.00095669;
                     p.MaxValidMetric = 1000.0;
-                    p.MinValidEnglish = UMSConverter.VolumeTo(p.MinValidMetric, Unit.english);
-                    p.MaxValidEnglish = UMSConverter.VolumeTo(p.MaxValidMetric, Unit.english);
+                    p.MinValidEnglish = UMSConverter.VolumeTo(p.MinValidMetric, (int)UnitsMeasurementSystems.English);
+                    p.MaxValidEnglish = UMSConverter.VolumeTo(p.MaxValidMetric, (int)UnitsMeasurementSystems.English);
                     _parametersDictionary.Add(p.Code, p);
 
                     p = new Parameter();
