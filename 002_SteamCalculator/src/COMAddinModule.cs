@@ -403,8 +403,8 @@ namespace SteamCalculator
         IntPtr h = Process.GetCurrentProcess().MainWindowHandle;
         nw.AssignHandle(h);
 
-        //Shows the Steam Calculator Functions via Function Wizard dialog
-        frm.Show(nw);
+        //Shows the Steam Calculator Functions via Function Wizard dialog (unowned when the host has no main window handle)
+        if (h == IntPtr.Zero) frm.Show(); else frm.Show(nw);
       }
       catch
       {
@@ -466,8 +466,8 @@ namespace SteamCalculator
         IntPtr h = Process.GetCurrentProcess().MainWindowHandle;
         nw.AssignHandle(h);
 
-        //Shows the Steam Calculator Find Formulas dialog
-        frm.Show(nw);
+        //Shows the Steam Calculator Find Formulas dialog (unowned when the host has no main window handle)
+        if (h == IntPtr.Zero) frm.Show(); else frm.Show(nw);
       }
       catch
       {

@@ -4,6 +4,7 @@ using System.Reflection;
 using System.ComponentModel;
 using ADDMSO = AddinExpress.MSO;
 using ZalneRio;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace SteamCalculator
 {

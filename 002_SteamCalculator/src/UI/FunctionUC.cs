@@ -113,14 +113,14 @@ namespace SteamCalculator.UI
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.pnlInput2 = new System.Windows.Forms.Panel();
             this.lblI2CellValue = new System.Windows.Forms.Label();
-            this.txtI2Value = new SteamCalculator.NumericTextbox();
+            this.txtI2Value = new SteamCalculator.UI.NumericTextbox();
             this.btnI2Browse = new System.Windows.Forms.Button();
             this.txtI2Cell = new System.Windows.Forms.TextBox();
             this.rbI2Cell = new System.Windows.Forms.RadioButton();
             this.rbI2Value = new System.Windows.Forms.RadioButton();
             this.pnlInput1 = new System.Windows.Forms.Panel();
             this.lblI1CellValue = new System.Windows.Forms.Label();
-            this.txtI1Value = new SteamCalculator.NumericTextbox();
+            this.txtI1Value = new SteamCalculator.UI.NumericTextbox();
             this.btnI1Browse = new System.Windows.Forms.Button();
             this.txtI1Cell = new System.Windows.Forms.TextBox();
             this.rbI1Cell = new System.Windows.Forms.RadioButton();
@@ -569,6 +569,44 @@ namespace SteamCalculator.UI
 
 		
 		
+		/// <summary>
+		/// Binds the control to its function: labels, one output row per output, the engine
+		/// methods to call and the host's SheetChange event.
+		/// </summary>
+		internal void Init(Function function, Excel.Application xlApp)
+		{
+			Initializing = true;
+			_function = function;
+			_xlApp = xlApp;
+			lblDescr.Text = _function.Description;
+			lblInput1.Text = _function.Parameters[0].Name;
+			lblInput2.Text = _function.Parameters[1].Name;
+
+			int n = _function.Outputs.Count;
+			_txtOutputNames = new TextBox[n];
+			_txtOutputVals = new TextBox[n];
+			_btnBrowseCells = new Button[n];
+			_txtRefCells = new TextBox[n];
+			for (int i = 0; i < n; i++)
+			{
+				int y = i * 23;
+				_txtOutputNames[i] = new TextBox { Name = "txtOutputName" + i, ReadOnly = true, Location = new Point(0, y), Size = new Size(213, 20), TabStop = false };
+				_txtOutputVals[i] = new TextBox { Name = "txtOutputVal" + i, ReadOnly = true, Location = new Point(215, y), Size = new Size(71, 20) };
+				_txtRefCells[i] = new TextBox { Name = "txtRefCell" + i, Location = new Point(288, y), Size = new Size(66, 20) };
+				_btnBrowseCells[i] = new Button { Name = "btnBrowseCell" + i, Image = btnI1Browse.Image, Location = new Point(356, y - 1), Size = btnI1Browse.Size, Tag = i };
+				_btnBrowseCells[i].Click += new System.EventHandler(this.btnBrowseOutput_Click);
+				pnlOutputs.Controls.AddRange(new Control[] { _txtOutputNames[i], _txtOutputVals[i], _txtRefCells[i], _btnBrowseCells[i] });
+			}
+
+			_zalneRio = new SteamCalculatorEngine();
+			_methodInfo = typeof(SteamCalculatorEngine).GetMethod(_function.Name);
+			_methodInfoGetRegion = typeof(SteamCalculatorEngine).GetMethod("GetRegion" + _function.Name);
+			if (_xlApp != null) _xlApp.SheetChange += new Excel.AppEvents_SheetChangeEventHandler(_xlApp_SheetChange);
+			Initializing = false;
+			RefreshUM();
+		}
+
+
 		#region Event handlers
 		
 		private void _xlApp_SheetChange(object Sh, Excel.Range  Target)
@@ -685,7 +723,7 @@ namespace SteamCalculator.UI
                 // to the Excel window.
                 IntPtr h = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
                 win.AssignHandle(h);
-                ParentForm.Show(win);
+                if (h == IntPtr.Zero) ParentForm.Show(); else ParentForm.Show(win);
                 ParentForm.Focus();	
 			}
 		}
