@@ -49,10 +49,16 @@ namespace Tests
             return Application.OpenForms.OfType<FunctionsDialog>().Last();
         }
 
+        private static ToolStripMenuItem MenuItem(FunctionsDialog dialog, string name)
+        {
+            return (ToolStripMenuItem)typeof(FunctionsDialog).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog);
+        }
+
         internal static FunctionUC Page(FunctionsDialog dialog, string title)
         {
             TabControl tabs = Find<TabControl>(dialog, "tbFunctions");
-            return tabs.TabPages.Cast<TabPage>().Single(p => p.Text == title).Controls.OfType<FunctionUC>().Single();
+            tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.Text == title);
+            return tabs.SelectedTab.Controls.OfType<FunctionUC>().Single();
         }
 
         [Fact]
@@ -77,7 +83,6 @@ namespace Tests
                 Assert.Equal(!full.Contains(tab.Text), !Find<GroupBox>(page, "gbInput").Enabled);
                 Assert.Equal(!full.Contains(tab.Text), !Find<GroupBox>(page, "gbOutput").Enabled);
             }
-            tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.Text == "T,H");
             LinkLabel evalMessage = Find<LinkLabel>(Page(dialog, "T,H"), "lblEvalMessage");
             Assert.True(evalMessage.Visible);
             Assert.StartsWith("Available only in Full version", evalMessage.Text);
@@ -102,6 +107,118 @@ namespace Tests
 
             Find<TextBox>(page, "txtI2Value").Text = "";
             Assert.Equal("#Value", Find<TextBox>(page, "txtOutputVal0").Text);
+        }
+
+        [Fact]
+        public void English_units_switch_the_page_and_are_read_back_by_a_new_dialog()
+        {
+            FunctionsDialog dialog = OpenFunctions();
+            FunctionUC page = Page(dialog, "P,H");
+            Find<TextBox>(page, "txtI1Value").Text = "1000";
+            Find<TextBox>(page, "txtI2Value").Text = "2000";
+            string metricResult = Find<TextBox>(page, "txtOutputVal0").Text;
+            try
+            {
+                MenuItem(dialog, "itmEnglishUM").PerformClick();
+                Assert.Equal("[psia]", Find<Label>(page, "lblInput1UM").Text);
+                Assert.StartsWith("Temperature [°F]", Find<TextBox>(page, "txtOutputName0").Text);
+                Assert.NotEqual(metricResult, Find<TextBox>(page, "txtOutputVal0").Text);
+                dialog.Close();
+
+                FunctionUC reopened = Page(OpenFunctions(), "P,S");
+                Assert.Equal("[psia]", Find<Label>(reopened, "lblInput1UM").Text);
+                Assert.Equal("English", Find<Label>(reopened.FindForm(), "lblUMSystem").Text);
+            }
+            finally
+            {
+                MenuItem(OpenFunctions(), "itmMetricUM").PerformClick();
+            }
+        }
+
+        [Fact]
+        public void OK_writes_a_formula_into_each_chosen_output_cell_and_Cancel_writes_nothing()
+        {
+            FunctionsDialog dialog = OpenFunctions();
+            FunctionUC page = Page(dialog, "P,H");
+            Find<TextBox>(page, "txtI1Value").Text = "1000";
+            Find<TextBox>(page, "txtI2Value").Text = "2000";
+            _excel.InputBoxPrompt = (prompt, title, def) => "C3";
+            Find<Button>(page, "btnBrowseCell0").PerformClick();
+            Assert.Equal("$C$3", Find<TextBox>(page, "txtRefCell0").Text);
+            Find<Button>(dialog, "btnCancel").PerformClick();
+            Assert.Equal("", _excel.get_Range("C3", Type.Missing).Formula);
+
+            dialog = OpenFunctions();
+            page = Page(dialog, "P,H");
+            Find<TextBox>(page, "txtI1Value").Text = "1000";
+            Find<TextBox>(page, "txtI2Value").Text = "2000";
+            Find<TextBox>(page, "txtRefCell4").Text = "D4";
+            Find<Button>(dialog, "btnOK").PerformClick();
+            Excel.Range cell = _excel.get_Range("D4", Type.Missing);
+            Assert.Equal("=SCPH(1000,2000,4,0)", cell.Formula);
+            Assert.Equal(0.614225, (double)cell.Value, 6);
+            Assert.False(dialog.Visible);
+        }
+
+        [Fact]
+        public void An_input_taken_from_a_cell_follows_the_cell()
+        {
+            _excel.get_Range("A1", Type.Missing).Value = 2000;
+            FunctionUC page = Page(OpenFunctions(), "P,H");
+            Find<TextBox>(page, "txtI1Value").Text = "1000";
+            Find<RadioButton>(page, "rbI2Cell").Checked = true;
+            _excel.InputBoxPrompt = (prompt, title, def) => "A1";
+            Find<Button>(page, "btnI2Browse").PerformClick();
+            Assert.Equal("$A$1", Find<TextBox>(page, "txtI2Cell").Text);
+            Assert.Equal(0.614225, double.Parse(Find<TextBox>(page, "txtOutputVal4").Text), 6);
+            Assert.True(page.FindForm().Visible);
+
+            _excel.get_Range("A1", Type.Missing).Value = 3000;
+            Assert.Equal("3000", Find<Label>(page, "lblI2CellValue").Text);
+            Assert.Equal("2a", Find<Label>(page, "lblRegion").Text);
+        }
+
+        [Fact]
+        public void Find_All_lists_the_cells_that_call_the_add_in()
+        {
+            _excel.get_Range("B2", Type.Missing).Formula = "=SCPH(1000,2000,0,0)";
+            _excel.get_Range("Sheet2!C5", Type.Missing).Formula = "=SCPX(1000,0.5,0,0)";
+            _excel.get_Range("A1", Type.Missing).Formula = "=SUM(1,2)";
+            _excel.get_Range("A2", Type.Missing).Value = 5;
+            Component<ADXRibbonButton>("F&ind Formulas ...").PerformClick();
+            FindFormulas dialog = Application.OpenForms.OfType<FindFormulas>().Single();
+            Find<Button>(dialog, "btnFindAll").PerformClick();
+            Assert.Equal("2 cell(s) found", Find<Label>(dialog, "lblFoundCount").Text);
+            ListView found = Find<FindFormulaUC>(dialog, "findFormulaUC1").Controls.OfType<ListView>().Single();
+            Assert.Equal(new[] { "Sheet1 $B$2", "Sheet2 $C$5" }, found.Items.Cast<ListViewItem>().Select(i => i.SubItems[0].Text + " " + i.SubItems[1].Text));
+        }
+
+        [Fact]
+        public void Worksheet_functions_give_a_number_or_the_value_error()
+        {
+            Excel.Range cell = _excel.get_Range("A1", Type.Missing);
+            cell.Formula = "=SCPH(1000,2000,0,0)";
+            Assert.Equal(179.8856, (double)cell.Value, 4);
+            cell.Formula = "=SCPS(100,7.5,0,0)";
+            Assert.Equal(126.367097, (double)cell.Value, 5);
+            cell.Formula = "=SCPX(10000,0.5,0,0)";
+            Assert.Equal(310.999488, (double)cell.Value, 5);
+            cell.Formula = "=SCPH(1000,99999,0,0)";
+            Assert.Equal(ADXExcelError.xlErrValue, cell.Value);
+            cell.Formula = "=SCPX(1000,0.5,0,7)";
+            Assert.Equal(ADXExcelError.xlErrValue, cell.Value);
+        }
+
+        [Fact]
+        public void About_opens_the_about_box()
+        {
+            HelpAbout about = null;
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) => { about = Application.OpenForms.OfType<HelpAbout>().FirstOrDefault(); if (about != null) { timer.Stop(); about.Close(); } };
+            timer.Start();
+            Component<ADXRibbonButton>("&About Steam Calculator ...").PerformClick();
+            Assert.NotNull(about);
+            Assert.Contains("Evaluation version", about.Controls.Cast<Control>().Select(c => c.Text));
         }
     }
 }
