@@ -220,5 +220,39 @@ namespace Tests
             Assert.NotNull(about);
             Assert.Contains("Evaluation version", about.Controls.Cast<Control>().Select(c => c.Text));
         }
+
+        [Fact]
+        public void Help_reaches_the_viewer_with_the_built_help_file()
+        {
+            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "hh" + Guid.NewGuid().ToString("N"));
+            string log = System.IO.Path.Combine(dir, "log");
+            System.IO.Directory.CreateDirectory(dir);
+            string viewer = System.IO.Path.Combine(dir, "hh.exe");
+            System.IO.File.WriteAllText(viewer, "#!/bin/sh\necho \"$*\" >> " + log + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + viewer).WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
+            Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", viewer);
+            try
+            {
+                Component<ADXRibbonButton>("&Help").PerformClick();
+                Find<Button>(OpenFunctions(), "btnHelp").PerformClick();
+                for (int i = 0; i < 50 && (!System.IO.File.Exists(log) || System.IO.File.ReadAllLines(log).Length < 2); i++) System.Threading.Thread.Sleep(100);
+                string[] calls = System.IO.File.ReadAllLines(log);
+                string chm = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SteamCalculatorHelp.chm");
+                Assert.Contains(chm, calls);
+                Assert.Contains(chm + "::/HowToUseUserInterface.htm", calls);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+                Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", null);
+            }
+
+            System.Diagnostics.Process chmls = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("chmls", "list SteamCalculatorHelp.chm") { UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory });
+            string listing = chmls.StandardOutput.ReadToEnd();
+            foreach (string page in new[] { "/HowToUseUserInterface.htm", "/SCPH.htm", "/SCPS.htm", "/SCPX.htm", "/OutputCodes.htm", "/#IVB" })
+                Assert.Contains(page, listing);
+        }
     }
 }

@@ -432,7 +432,7 @@ namespace SteamCalculator
       try
       {
         // The help file opens in the Windows HTML Help viewer, outside Excel.
-        Process process = System.Diagnostics.Process.Start("hh.exe ", Globals.HelpFilePath);
+        Process process = System.Diagnostics.Process.Start("hh.exe", Globals.HelpFilePath);
       }
       catch
       {
@@ -443,8 +443,10 @@ namespace SteamCalculator
     {
       try
       {
-        // The URL goes to the shell, which opens it in the default browser.
-        Process process = System.Diagnostics.Process.Start("http://www.DalraNex.example/Purchase.aspx");
+        // The URL goes to the shell, which opens it in the default browser (Mono's shell does not
+        // hand a URL on, so on Unix it goes to xdg-open).
+        string url = "http://www.DalraNex.example/Purchase.aspx";
+        Process process = Environment.OSVersion.Platform == PlatformID.Unix ? Process.Start("xdg-open", url) : Process.Start(url);
       }
       catch
       {

@@ -755,7 +755,9 @@ namespace SteamCalculator.UI
 
         private void lblEvalMessage_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            try { System.Diagnostics.Process.Start("http://www.vendor.example/Purchase.aspx"); }
+            // Mono's shell does not hand a URL on, so on Unix it goes to xdg-open.
+            string url = "http://www.vendor.example/Purchase.aspx";
+            try { if (Environment.OSVersion.Platform == PlatformID.Unix) System.Diagnostics.Process.Start("xdg-open", url); else System.Diagnostics.Process.Start(url); }
             catch { }
         }
 

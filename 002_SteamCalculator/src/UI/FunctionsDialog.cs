@@ -735,10 +735,10 @@ namespace SteamCalculator.UI
         {
             try
             {
+                // The keyword overload opens the topic (HelpNavigator.Topic) and is the one Mono implements.
                 Help.ShowHelp(
                     this,
                     helpProvider.HelpNamespace,
-                    HelpNavigator.Topic,
                     "HowToUseUserInterface.htm");
             }
             catch
@@ -774,10 +774,10 @@ namespace SteamCalculator.UI
         {
             try
             {
+                // The keyword overload opens the topic (HelpNavigator.Topic) and is the one Mono implements.
                 Help.ShowHelp(
                     this,
                     helpProvider.HelpNamespace,
-                    HelpNavigator.Topic,
                     "HowToUseUserInterface.htm");
             }
             catch

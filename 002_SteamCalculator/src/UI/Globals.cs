@@ -39,7 +39,7 @@ namespace SteamCalculator.UI
             get
             {
                 Assembly a = Assembly.GetExecutingAssembly();
-                return Path.Combine(Path.GetDirectoryName(a.CodeBase).Remove(0, 6), @"SteamCalculatorHelp.chm");
+                return Path.Combine(Path.GetDirectoryName(new System.Uri(a.CodeBase).LocalPath), @"SteamCalculatorHelp.chm");
             }
         }
 
