@@ -3,11 +3,14 @@
 // modules, the command bar and ribbon controls their designer code creates, and the worksheet
 // function descriptors. A host connects a module with ConnectToHost (AddinInitialize is raised) or
 // LoadXLL (the worksheet functions are handed to it), and clicks a control with PerformClick.
+// Registration writes Excel's entries into the current user's registry (Mono keeps it in files).
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
+using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Microsoft.Win32;
 
@@ -156,12 +159,32 @@ namespace AddinExpress.MSO
             if (AddinInitialize != null) AddinInitialize(this, EventArgs.Empty);
         }
 
+        private const string AddinsKey = @"Software\Microsoft\Office\Excel\Addins\";
+
+        /// <summary>
+        /// Writes what Excel reads to load the COM add-in: its key under Excel's Addins, named by
+        /// the module's ProgId, with the module's own name and description.
+        /// </summary>
         public static void ADXRegister(Type t)
         {
+            ADXAddinModule module = (ADXAddinModule)Activator.CreateInstance(t);
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(AddinsKey + ProgId(t)))
+            {
+                key.SetValue("FriendlyName", module.AddinName);
+                key.SetValue("Description", module.Description);
+                key.SetValue("LoadBehavior", 3, RegistryValueKind.DWord);
+            }
         }
 
         public static void ADXUnregister(Type t)
         {
+            Registry.CurrentUser.DeleteSubKeyTree(AddinsKey + ProgId(t), false);
+        }
+
+        private static string ProgId(Type t)
+        {
+            ProgIdAttribute progId = (ProgIdAttribute)Attribute.GetCustomAttribute(t, typeof(ProgIdAttribute));
+            return progId != null ? progId.Value : t.FullName;
         }
     }
 
@@ -200,12 +223,36 @@ namespace AddinExpress.MSO
             }
         }
 
+        private const string OptionsKey = @"Software\Microsoft\Office\12.0\Excel\Options";
+
+        /// <summary>
+        /// Adds Excel's add-in loader for the module's assembly as the first free OPEN, OPEN1, ...
+        /// value of Excel's options.
+        /// </summary>
         public static void RegisterXLLInternal(Type t)
         {
+            using (RegistryKey options = Registry.CurrentUser.CreateSubKey(OptionsKey))
+            {
+                string name = "OPEN";
+                for (int i = 1; options.GetValue(name) != null; i++) name = "OPEN" + i;
+                options.SetValue(name, "/R \"" + Path.Combine(Path.GetDirectoryName(t.Assembly.Location), Loader(t)) + "\"");
+            }
         }
 
         public static void UnregisterXLLInternal(Type t)
         {
+            using (RegistryKey options = Registry.CurrentUser.OpenSubKey(OptionsKey, true))
+            {
+                if (options == null) return;
+                foreach (string name in options.GetValueNames())
+                    if (name.StartsWith("OPEN") && options.GetValue(name).ToString().Contains(Loader(t)))
+                        options.DeleteValue(name);
+            }
+        }
+
+        private static string Loader(Type t)
+        {
+            return "adxloader." + t.Assembly.GetName().Name + ".dll";
         }
     }
 
