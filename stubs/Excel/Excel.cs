@@ -171,8 +171,6 @@ namespace Microsoft.Office.Interop.Excel
 
         internal void Add(Worksheet sheet) { _sheets.Add(sheet); }
 
-        public int Count { get { return _sheets.Count; } }
-
         /// <summary>
         /// 1-based index or sheet name, as in Excel.
         /// </summary>
@@ -288,12 +286,6 @@ namespace Microsoft.Office.Interop.Excel
             _lastRow = lastRow;
             _lastColumn = lastColumn;
         }
-
-        public Worksheet Worksheet { get { return _sheet; } }
-
-        public int Row { get { return _row; } }
-
-        public int Column { get { return _column; } }
 
         public Range Cells { get { return this; } }
 
