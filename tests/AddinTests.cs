@@ -221,24 +221,52 @@ namespace Tests
             Assert.Contains("Evaluation version", about.Controls.Cast<Control>().Select(c => c.Text));
         }
 
+        /// <summary>Puts first on PATH a command of that name that records its arguments in the returned log.</summary>
+        private static string RecordingCommand(string name, out string command)
+        {
+            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "cmd" + Guid.NewGuid().ToString("N"));
+            string log = System.IO.Path.Combine(dir, "log");
+            System.IO.Directory.CreateDirectory(dir);
+            command = System.IO.Path.Combine(dir, name);
+            System.IO.File.WriteAllText(command, "#!/bin/sh\necho \"$*\" >> " + log + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + command).WaitForExit();
+            Environment.SetEnvironmentVariable("PATH", dir + ":" + Environment.GetEnvironmentVariable("PATH"));
+            return log;
+        }
+
+        private static string[] WaitForCalls(string log, int count)
+        {
+            for (int i = 0; i < 50 && (!System.IO.File.Exists(log) || System.IO.File.ReadAllLines(log).Length < count); i++) System.Threading.Thread.Sleep(100);
+            return System.IO.File.ReadAllLines(log);
+        }
+
+        [Fact]
+        public void Buy_Online_hands_the_purchase_page_to_the_browser()
+        {
+            string path = Environment.GetEnvironmentVariable("PATH");
+            try
+            {
+                string log = RecordingCommand("xdg-open", out _);
+                Component<ADXRibbonButton>("&Buy Online").PerformClick();
+                Assert.Equal(new[] { "http://www.DalraNex.example/Purchase.aspx" }, WaitForCalls(log, 1));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
+        }
+
         [Fact]
         public void Help_reaches_the_viewer_with_the_built_help_file()
         {
-            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "hh" + Guid.NewGuid().ToString("N"));
-            string log = System.IO.Path.Combine(dir, "log");
-            System.IO.Directory.CreateDirectory(dir);
-            string viewer = System.IO.Path.Combine(dir, "hh.exe");
-            System.IO.File.WriteAllText(viewer, "#!/bin/sh\necho \"$*\" >> " + log + "\n");
-            System.Diagnostics.Process.Start("chmod", "+x " + viewer).WaitForExit();
             string path = Environment.GetEnvironmentVariable("PATH");
-            Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
-            Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", viewer);
             try
             {
+                string log = RecordingCommand("hh.exe", out string viewer);
+                Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", viewer);
                 Component<ADXRibbonButton>("&Help").PerformClick();
                 Find<Button>(OpenFunctions(), "btnHelp").PerformClick();
-                for (int i = 0; i < 50 && (!System.IO.File.Exists(log) || System.IO.File.ReadAllLines(log).Length < 2); i++) System.Threading.Thread.Sleep(100);
-                string[] calls = System.IO.File.ReadAllLines(log);
+                string[] calls = WaitForCalls(log, 2);
                 string chm = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SteamCalculatorHelp.chm");
                 Assert.Contains(chm, calls);
                 Assert.Contains(chm + "::/HowToUseUserInterface.htm", calls);

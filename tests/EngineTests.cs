@@ -107,6 +107,8 @@ namespace Tests
         [InlineData("SCHS", 2631.49474, 5.17540298, OutputCodes.Temperature, 426.85, 0.03, "2c")]
         [InlineData("SCHS", 1863.43019, 4.05427273, OutputCodes.Temperature, 376.85, 0.03, "3")]
         [InlineData("SCHS", 1800, 5.3, OutputCodes.Temperature, 73.6975498, 1e-3, "4")]
+        [InlineData("SCHS", 2400, 4.7, OutputCodes.Pressure, 63639.24887, 63.6, "3b")]
+        [InlineData("SCHS", 2600, 5.1, OutputCodes.Pressure, 34349.99263, 34.3, "3b")]
         [InlineData("SCTU", 26.85, 112.324818, OutputCodes.Pressure, 3000, 1, "1")]
         [InlineData("SCTU", 426.85, 2468.61076, OutputCodes.Pressure, 30000, 1, "2")]
         [InlineData("SCTU", 376.85, 1812.26279, OutputCodes.Pressure, 25583.7018, 150, "3")]

@@ -380,7 +380,7 @@ namespace ZalneRio.IAWPS.Boundaries
                 double hv23 = B23.HV2c3b(s);
                 if (h >= hv23)
                 {
-                    regionNumber = "3a";
+                    regionNumber = "3b";
                 }
                 else
                 {
