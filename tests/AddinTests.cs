@@ -176,6 +176,12 @@ namespace Tests
             _excel.get_Range("A1", Type.Missing).Value = 3000;
             Assert.Equal("3000", Find<Label>(page, "lblI2CellValue").Text);
             Assert.Equal("2a", Find<Label>(page, "lblRegion").Text);
+
+            // A typed reference, relative or naming its sheet, is followed too.
+            Find<RadioButton>(page, "rbI1Cell").Checked = true;
+            Find<TextBox>(page, "txtI1Cell").Text = "Sheet2!b2";
+            _excel.get_Range("Sheet2!B2", Type.Missing).Value = 1000;
+            Assert.Equal("1000", Find<Label>(page, "lblI1CellValue").Text);
         }
 
         [Fact]

@@ -134,11 +134,27 @@ namespace Tests
         }
 
         [Fact]
+        public void Region_3_expansion_and_two_phase_viscosity_follow_their_definitions()
+        {
+            // alpha = (dv/dT)/v at constant pressure, here 630 K and 50 MPa (subregion 3a).
+            double vLow = _engine.SCTP(356.84, 50000, OutputCodes.SpecificVolume, 0);
+            double vHigh = _engine.SCTP(356.86, 50000, OutputCodes.SpecificVolume, 0);
+            Near((vHigh - vLow) / 0.02 / vLow, _engine.SCTP(356.85, 50000, OutputCodes.ThermalExpansionCoefficient, 0), 0.01);
+
+            // The mixture viscosity weighs the phases by volume fraction, as the conductivity does.
+            double vL = _engine.SCPX(1000, 0, OutputCodes.SpecificVolume, 0), vV = _engine.SCPX(1000, 1, OutputCodes.SpecificVolume, 0);
+            double muL = _engine.SCPX(1000, 0, OutputCodes.Viscosity, 0), muV = _engine.SCPX(1000, 1, OutputCodes.Viscosity, 0);
+            double v = 0.5 * vL + 0.5 * vV;
+            Near(muL * muV / (muV * 0.5 * vL / v + muL * 0.5 * vV / v), _engine.SCPX(1000, 0.5, OutputCodes.Viscosity, 0), 1e-9);
+        }
+
+        [Fact]
         public void English_units_go_in_and_come_out_in_psia_and_Fahrenheit()
         {
             // 10 MPa is 1450.377377 psia; its saturation temperature 584.149488 K is 591.799078 °F.
             Assert.Equal(591.799078, _engine.SCPX(1450.37737730209, 0.5, OutputCodes.Temperature, 1), 5);
             Assert.Equal("4", _engine.GetRegionSCPX(1450.37737730209, 0.5, 1));
+            Assert.Equal(UMSConverter.VolumeForOutput(0.00095669, 1), UMSConverter.VolumeTo(0.00095669, 1), 12);
         }
 
         [Fact]

@@ -582,9 +582,6 @@ namespace ZalneRio
                     {
                         calculatedpressure = calculatedpressure2 - dspu * (calculatedpressure2 - calculatedpressure1) / (dspu - dspl);
 
-                        // In the entropy solvers, the final property is computed after the loop
-                        // whether or not it converged, so a non-converged pressure can still
-                        // return a number.
                         if (calculatedpressure <= 0) { calculatedpressure = 0.000611657; }
                         if (calculatedpressure > 100) { calculatedpressure = 100; }
 
@@ -593,6 +590,7 @@ namespace ZalneRio
 
                         if (Math.Abs(sCalc - s) <= itError)
                         {
+                            result = IAWPS.Region1.PT1.CalcPT1(calculatedpressure, t, outputCode);
                             break;
                         }
                         calculatedpressure1 = calculatedpressure2;
@@ -602,9 +600,6 @@ namespace ZalneRio
 
                         count++;
                     } while (count <= n);
-
-                    // This uses the last secant guess, which may not have met the tolerance.
-                    result = IAWPS.Region1.PT1.CalcPT1(calculatedpressure, t, outputCode);
                     break;
                 case "2":
                     double calculatedPressure3;
@@ -635,6 +630,7 @@ namespace ZalneRio
 
                         if (Math.Abs(sCalc2 - s) <= itError)
                         {
+                            result = IAWPS.Region2.PT2.CalcPT2(calculatedPressure5, t, outputCode, false);
                             break;
                         }
                         calculatedPressure3 = calculatedPressure4;
@@ -642,9 +638,6 @@ namespace ZalneRio
                         dspl2 = dspu2;
                         dspu2 = dp4;
                     }
-                    // If the loop never ran a pass, calculatedPressure5 would still be NaN here;
-                    // with n = 500 the loop always runs.
-                    result = IAWPS.Region2.PT2.CalcPT2(calculatedPressure5, t, outputCode, false);
                     break;
                 case "3":
                     double PR = B23.P23(t);
@@ -676,6 +669,7 @@ namespace ZalneRio
 
                         if (Math.Abs(vu2 - s) <= itError)
                         {
+                            result = IAWPS.Region3.VT3.CalcVT3(1 / vu, t, outputCode);
                             break;
                         }
 
@@ -686,10 +680,6 @@ namespace ZalneRio
 
                         counter++;
                     } while (counter <= n);
-
-                    // As in the other entropy branches, the last clamped volume is used even
-                    // without convergence.
-                    result = IAWPS.Region3.VT3.CalcVT3(1 / vu, t, outputCode);
                     break;
                 case "4":
                     double sat = IAWPS.Region4.PTSat.CalcPTSat(t);

@@ -417,13 +417,12 @@ namespace ZalneRio
 		/// </summary>
 		public static double VolumeTo(double val, int umSystem)
 		{
-			// Reversed relative to VolumeForInput: the SI branch here multiplies by ro.
 			double ro = 16.0184633739601;
 			
 			if(umSystem == (int)UnitsMeasurementSystems.SI)
-				return val*ro;
-			else 
 				return val/ro;
+			else 
+				return val*ro;
 		}
 
 

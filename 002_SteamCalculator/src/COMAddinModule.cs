@@ -388,7 +388,6 @@ namespace SteamCalculator
     #region Operations
     private void OpenFunctions()
     {
-      // Any exception is swallowed, so a failed open shows nothing to the user.
       try
       {
         // Creates a Steam Calculator Functions Dialog instance
@@ -399,6 +398,7 @@ namespace SteamCalculator
 
         // The add-in runs inside Excel's process, so this handle is Excel's main window. Wrapping
         // it makes Excel the owner of the modeless dialog, which keeps the dialog above Excel.
+        if (nw != null) nw.ReleaseHandle();
         nw = new NativeWindow();
         IntPtr h = Process.GetCurrentProcess().MainWindowHandle;
         nw.AssignHandle(h);
@@ -406,9 +406,9 @@ namespace SteamCalculator
         //Shows the Steam Calculator Functions via Function Wizard dialog (unowned when the host has no main window handle)
         if (h == IntPtr.Zero) frm.Show(); else frm.Show(nw);
       }
-      catch
+      catch (Exception ex)
       {
-
+        MessageBox.Show(ex.Message, "Steam Calculator");
       }
     }
 
@@ -434,8 +434,9 @@ namespace SteamCalculator
         // The help file opens in the Windows HTML Help viewer, outside Excel.
         Process process = System.Diagnostics.Process.Start("hh.exe", Globals.HelpFilePath);
       }
-      catch
+      catch (Exception ex)
       {
+        MessageBox.Show(ex.Message, "Steam Calculator");
       }
     }
 
@@ -464,6 +465,7 @@ namespace SteamCalculator
         // Initializes this form
         frm.Init(HostApplication as Excel.Application);
 
+        if (nw != null) nw.ReleaseHandle();
         nw = new NativeWindow();
         IntPtr h = Process.GetCurrentProcess().MainWindowHandle;
         nw.AssignHandle(h);
@@ -471,9 +473,9 @@ namespace SteamCalculator
         //Shows the Steam Calculator Find Formulas dialog (unowned when the host has no main window handle)
         if (h == IntPtr.Zero) frm.Show(); else frm.Show(nw);
       }
-      catch
+      catch (Exception ex)
       {
-
+        MessageBox.Show(ex.Message, "Steam Calculator");
       }
     }
     #endregion

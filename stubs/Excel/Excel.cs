@@ -322,7 +322,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public string get_AddressLocal(object RowAbsolute, object ColumnAbsolute, XlReferenceStyle ReferenceStyle, object External, object RelativeTo)
         {
-            string first = "$" + Worksheet.ColumnLetters(_column) + "$" + _row;
+            string first = (External is bool && (bool)External ? _sheet.Name + "!" : "") + "$" + Worksheet.ColumnLetters(_column) + "$" + _row;
             if (_row == _lastRow && _column == _lastColumn) return first;
             return first + ":$" + Worksheet.ColumnLetters(_lastColumn) + "$" + _lastRow;
         }

@@ -69,6 +69,7 @@ namespace SteamCalculator.CustomActions {
                     // Removes the module's whole subtree, including any values or subkeys under
                     // it.
                     comAddinsKey.DeleteSubKeyTree("SteamCalculator.COMAddinModule");
+                    comAddinsKey.Close();
                 }
             }
             catch
@@ -106,7 +107,9 @@ namespace SteamCalculator.CustomActions {
                                 }
                             }                            
                         }
+                        options.Close();
                     }
+                    excel.Close();
                 }
             } catch (Exception) {           
             }

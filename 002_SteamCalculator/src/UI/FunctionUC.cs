@@ -613,10 +613,10 @@ namespace SteamCalculator.UI
 		{
             //If our input references have changed then re-calc
             bool blnCalc = false;
-            // Only a change whose local A1 address equals the typed reference, ignoring case,
-            // triggers a recalculation. A multi-cell change that merely contains the referenced
-            // cell has a different address and is ignored.
-            if (rbI1Cell.Checked && Target.get_AddressLocal(_missingParam, _missingParam, Excel.XlReferenceStyle.xlA1, _missingParam, _missingParam).ToString().ToUpper().Equals(txtI1Cell.Text.ToUpper()))
+            // Only a change of the very cell that the typed reference names (e.g. C7, $C$7 or
+            // Sheet2!C7) triggers a recalculation. A multi-cell change that merely contains the
+            // referenced cell has a different address and is ignored.
+            if (rbI1Cell.Checked && IsInputCell(Target, txtI1Cell.Text))
             {
                 // A failed read, such as an empty or text cell, leaves the label showing its
                 // previous value. Calculate still runs and will then report #Value.
@@ -624,7 +624,7 @@ namespace SteamCalculator.UI
                 catch {}
                 blnCalc = true;
             }
-            if (rbI2Cell.Checked && Target.get_AddressLocal(_missingParam, _missingParam, Excel.XlReferenceStyle.xlA1, _missingParam, _missingParam).ToString().ToUpper().Equals(txtI2Cell.Text.ToUpper()))
+            if (rbI2Cell.Checked && IsInputCell(Target, txtI2Cell.Text))
             {
                 try { lblI2CellValue.Text = GetExcelRangeValue(txtI2Cell.Text).ToString(); }
                 catch { }
@@ -724,6 +724,7 @@ namespace SteamCalculator.UI
                 IntPtr h = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
                 win.AssignHandle(h);
                 if (h == IntPtr.Zero) ParentForm.Show(); else ParentForm.Show(win);
+                win.ReleaseHandle();
                 ParentForm.Focus();	
 			}
 		}
@@ -798,6 +799,16 @@ namespace SteamCalculator.UI
             // catches this.
             double val = (double) ((Excel._Application) _xlApp).get_Range(range, _missingParam).Value;
 			return val;
+		}
+
+
+        /// <summary>
+        /// Whether a changed range is the cell that a reference (e.g.C7 or Sheet2!A14) names.
+        /// </summary>
+		private bool IsInputCell(Excel.Range target, string range)
+		{
+			try { return target.get_AddressLocal(_missingParam, _missingParam, Excel.XlReferenceStyle.xlA1, true, _missingParam).Equals(((Excel._Application) _xlApp).get_Range(range, _missingParam).get_AddressLocal(_missingParam, _missingParam, Excel.XlReferenceStyle.xlA1, true, _missingParam)); }
+			catch { return false; }
 		}
 
 
@@ -1023,7 +1034,7 @@ namespace SteamCalculator.UI
                         // engine call.
                         r.Formula = "=" + _function.Name + "(" + vals[0] + "," + vals[1] + "," + vals[2] + "," + vals[3] + ")";
                     }
-                    catch (Exception ex) { Console.WriteLine(ex.ToString()); }
+                    catch (Exception ex) { MessageBox.Show(ex.Message, "Steam Calculator"); }
                 }
             }
 

@@ -495,6 +495,7 @@ namespace SteamCalculator.UI
             }
             catch
             {
+                throw;
             }
             finally
             {
@@ -747,8 +748,8 @@ namespace SteamCalculator.UI
         }
 
         /// <summary>
-        /// Every page is asked to write its formulas. A failure on one page is swallowed so the
-        /// remaining pages still run, and the dialog closes in all cases.
+        /// Every page is asked to write its formulas. A failure on one page is shown to the user and
+        /// the remaining pages still run; the dialog closes in all cases.
         /// </summary>
         private void btnOK_Click(object sender, System.EventArgs e)
         {
@@ -758,8 +759,9 @@ namespace SteamCalculator.UI
                 {
                     _fctControls[i].PutFormulas();
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message, "Steam Calculator");
                 }
             }
             Close();

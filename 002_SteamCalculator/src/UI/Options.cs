@@ -73,7 +73,7 @@ namespace SteamCalculator.UI
             }
             finally
             {
-                myWriter.Close();
+                if (myWriter != null) myWriter.Close();
             }
         }
     }

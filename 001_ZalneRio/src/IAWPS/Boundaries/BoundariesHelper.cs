@@ -247,9 +247,7 @@ namespace ZalneRio.IAWPS.Boundaries
                 }
                 else if (s >= sv23)
                 {
-                    // At 5.85 exactly this branch returns 2c, while the branch for lower pressures
-                    // returns 2b there.
-                    if (s <= 5.85)
+                    if (s < 5.85)
                     {
                         regionNumber = "2c";
                     }

@@ -210,8 +210,8 @@ namespace ZalneRio.IAWPS.Region3
                     double tmp5 = 1 / t * (1 - tau * FiDeltaTau(delta, tau) / FiDelta(delta, tau));
                     double tmp6 = ro * (2 + delta * FiDeltaDelta(delta, tau) / FiDelta(delta, tau));
                     double tmp7 = 0.000461526 * t * ro * delta * FiDelta(delta, tau);
-                    // alpha = beta_p * p * kappa_T, rearranged as tmp5 / (p * tmp6).
-                    result = 1 / tmp7 * tmp5 / tmp6;
+                    // alpha = beta_p * p * kappa_T, rearranged as tmp5 / (v * tmp6).
+                    result = 1 / v * tmp5 / tmp6;
                     break;
                 case OutputCodes.PrandtlNumber:
                     //Cp= IsobaricHeatCapacity

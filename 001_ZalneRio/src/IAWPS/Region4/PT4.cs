@@ -125,7 +125,7 @@ namespace ZalneRio.IAWPS.Region4
 						viscoL = Viscosity.CalcViscosity(tSat, dL);
 						viscoV = Viscosity.CalcViscosity(tSat, dV);
 						answer =
-						   (viscoL * viscoV) / (viscoV * vb * (1 - quality) + viscoL * vd * quality);
+						   (viscoL * viscoV) / (viscoV * vb + viscoL * vd);
 						break;
 					case OutputCodes.SurfaceTension: //Surface tension
 						answer = double.NaN;
