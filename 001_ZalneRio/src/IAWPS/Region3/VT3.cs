@@ -209,7 +209,6 @@ namespace ZalneRio.IAWPS.Region3
                     // tmp5 is the relative pressure coefficient (dp/dT)/p along constant density.
                     double tmp5 = 1 / t * (1 - tau * FiDeltaTau(delta, tau) / FiDelta(delta, tau));
                     double tmp6 = ro * (2 + delta * FiDeltaDelta(delta, tau) / FiDelta(delta, tau));
-                    double tmp7 = 0.000461526 * t * ro * delta * FiDelta(delta, tau);
                     // alpha = beta_p * p * kappa_T, rearranged as tmp5 / (v * tmp6).
                     result = 1 / v * tmp5 / tmp6;
                     break;
