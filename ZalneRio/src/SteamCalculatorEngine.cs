@@ -37,7 +37,7 @@ namespace ZalneRio
             string pError = "";
 
             if (!(t >= 273.15 && t <= 2273.15)) { tError = "Temperature value must be between " + UMSConverter.TemperatureForOutput(273.15, umSystem).ToString() + " and " + UMSConverter.TemperatureForOutput(2273.15, umSystem).ToString(); }
-            if (!(p >= 611.657E-6 && p <= 100)) { pError = "Pressure value must be between " + UMSConverter.PressureForOutput(611.657E-6, umSystem).ToString() + " and " + UMSConverter.PressureForOutput(100, umSystem).ToString(); }
+            if (!(p >= IAWPS.Constants.Pt && p <= 100)) { pError = "Pressure value must be between " + UMSConverter.PressureForOutput(IAWPS.Constants.Pt, umSystem).ToString() + " and " + UMSConverter.PressureForOutput(100, umSystem).ToString(); }
             if (tError != "" || pError != "") { throw new ParameterOutOfBoundsException(tError, pError); }
 
             // Inputs asked back as outputs are returned unconverted, in the caller's own units,
@@ -127,7 +127,7 @@ namespace ZalneRio
 
             // This is the critical-temperature upper limit, since quality is defined only on the
             // saturation line.
-            if (!(T >= 273.15 && T <= 647.096)) { tError = "Temperature value must be between " + UMSConverter.TemperatureForOutput(273.15, umSystem).ToString() + " and " + UMSConverter.TemperatureForOutput(647.096, umSystem).ToString(); }
+            if (!(T >= 273.15 && T <= IAWPS.Constants.Tc)) { tError = "Temperature value must be between " + UMSConverter.TemperatureForOutput(273.15, umSystem).ToString() + " and " + UMSConverter.TemperatureForOutput(IAWPS.Constants.Tc, umSystem).ToString(); }
             if (!(quality >= 0 && quality <= 1)) { pError = "Quality value must be between 0 and 1"; }
             if (tError != "" || pError != "") { throw new ParameterOutOfBoundsException(tError, pError); }
 
@@ -159,7 +159,7 @@ namespace ZalneRio
             string pError = "";
 
             // The upper limit is the critical pressure, 22.064 MPa.
-            if (!(p >= 611.657E-6 && p <= 22.064)) { tError = "Pressure value must be between " + UMSConverter.PressureForOutput(611.657E-6, umSystem).ToString() + " and " + UMSConverter.PressureForOutput(22.064, umSystem).ToString(); }
+            if (!(p >= IAWPS.Constants.Pt && p <= IAWPS.Constants.Pc)) { tError = "Pressure value must be between " + UMSConverter.PressureForOutput(IAWPS.Constants.Pt, umSystem).ToString() + " and " + UMSConverter.PressureForOutput(IAWPS.Constants.Pc, umSystem).ToString(); }
             if (!(quality >= 0 && quality <= 1)) { pError = "Quality value must be between 0 and 1"; }
             if (tError != "" || pError != "") { throw new ParameterOutOfBoundsException(tError, pError); }
           
@@ -191,7 +191,7 @@ namespace ZalneRio
             string pError = "";
             string entropyError = "";
 
-            if (!(p >= 611.657E-6 && p <= 100)) { pError = "Pressure value must be between " + UMSConverter.PressureForOutput(611.657E-6, umSystem).ToString() + " and " + UMSConverter.PressureForOutput(100, umSystem).ToString(); }
+            if (!(p >= IAWPS.Constants.Pt && p <= 100)) { pError = "Pressure value must be between " + UMSConverter.PressureForOutput(IAWPS.Constants.Pt, umSystem).ToString() + " and " + UMSConverter.PressureForOutput(100, umSystem).ToString(); }
             if (!(s >= -154.55E-6 && s <= 12)) { entropyError = "Entropy value must be between " + UMSConverter.EntropyForOutput(-154.55E-6, umSystem).ToString() + " and " + UMSConverter.EntropyForOutput(12, umSystem).ToString(); }
             if (pError != "" || entropyError != "") { throw new ParameterOutOfBoundsException(pError, entropyError); }
 
@@ -314,7 +314,7 @@ namespace ZalneRio
                         // the clamps below then pull back into range.
                         double calculatedpressure = calculatedpressure2 - dhpu * (calculatedpressure2 - calculatedpressure1) / (dhpu - dhpl);
 
-                        if (calculatedpressure <= 0) { calculatedpressure = 0.000611657; }
+                        if (calculatedpressure <= 0) { calculatedpressure = IAWPS.Constants.Pt; }
                         if (calculatedpressure > 100) { calculatedpressure = 100; }
 
                         hCalc = IAWPS.Region1.PT1.CalcPT1(calculatedpressure, t, OutputCodes.Enthalpy);
@@ -350,7 +350,7 @@ namespace ZalneRio
                     // The second starting pressure lies 20% of the way down from the upper
                     // boundary toward the triple-point pressure. For example, an upper boundary of
                     // 10 MPa gives about 8.0001 MPa.
-                    double calculatedPressure4 = calculatedPressure3 - (calculatedPressure3 - 0.000611657) * 0.2;
+                    double calculatedPressure4 = calculatedPressure3 - (calculatedPressure3 - IAWPS.Constants.Pt) * 0.2;
                     double hpl2 = IAWPS.Region2.PT2.CalcPT2(calculatedPressure3, t, OutputCodes.Enthalpy, a);
                     double hpu2 = IAWPS.Region2.PT2.CalcPT2(calculatedPressure4, t, OutputCodes.Enthalpy, false);
                     double dhpl2 = (hpl2 - h) / h;
@@ -363,7 +363,7 @@ namespace ZalneRio
                     {
                         calculatedPressure5 = calculatedPressure4 - dhpu2 * (calculatedPressure4 - calculatedPressure3) / (dhpu2 - dhpl2);
 
-                        if (calculatedPressure5 <= 0) { calculatedPressure5 = 0.000611657; }
+                        if (calculatedPressure5 <= 0) { calculatedPressure5 = IAWPS.Constants.Pt; }
                         if (calculatedPressure5 > 100) { calculatedPressure5 = 100; }
 
                         hCalc2 = IAWPS.Region2.PT2.CalcPT2(calculatedPressure5, t, OutputCodes.Enthalpy, false);
@@ -471,7 +471,7 @@ namespace ZalneRio
             string hError = "";
 
 
-            if (!(p >= 611.657E-6 && p <= 100)) { pError = "Pressure value must be between " + UMSConverter.PressureForOutput(611.657E-6, umSystem).ToString() + " and " + UMSConverter.PressureForOutput(100, umSystem).ToString(); }
+            if (!(p >= IAWPS.Constants.Pt && p <= 100)) { pError = "Pressure value must be between " + UMSConverter.PressureForOutput(IAWPS.Constants.Pt, umSystem).ToString() + " and " + UMSConverter.PressureForOutput(100, umSystem).ToString(); }
             if (!(h >= -41.587373E-3 && h <= 4500)) { hError = "Enthalpy value must be between " + UMSConverter.EnthalpyForOutput(-41.587373E-3, umSystem).ToString() + " and " + UMSConverter.EnthalpyForOutput(4500, umSystem).ToString(); }
 
             if (pError != "" || hError != "") { throw new ParameterOutOfBoundsException(pError, hError); }
@@ -582,7 +582,7 @@ namespace ZalneRio
                     {
                         calculatedpressure = calculatedpressure2 - dspu * (calculatedpressure2 - calculatedpressure1) / (dspu - dspl);
 
-                        if (calculatedpressure <= 0) { calculatedpressure = 0.000611657; }
+                        if (calculatedpressure <= 0) { calculatedpressure = IAWPS.Constants.Pt; }
                         if (calculatedpressure > 100) { calculatedpressure = 100; }
 
                         sCalc = IAWPS.Region1.PT1.CalcPT1(calculatedpressure, t, OutputCodes.Entropy);
@@ -609,7 +609,7 @@ namespace ZalneRio
                         calculatedPressure3 = B23.P23(t);
 
                     bool a = calculatedPressure3 <= 10;
-                    double calculatedPressure4 = calculatedPressure3 - (calculatedPressure3 - 0.000611657) * 0.2;
+                    double calculatedPressure4 = calculatedPressure3 - (calculatedPressure3 - IAWPS.Constants.Pt) * 0.2;
                     double spl2 = IAWPS.Region2.PT2.CalcPT2(calculatedPressure3, t, OutputCodes.Entropy, a);
                     double spu2 = IAWPS.Region2.PT2.CalcPT2(calculatedPressure4, t, OutputCodes.Entropy, false);
                     double dspl2 = (spl2 - s) / s;
@@ -622,7 +622,7 @@ namespace ZalneRio
                     {
                         calculatedPressure5 = calculatedPressure4 - dspu2 * (calculatedPressure4 - calculatedPressure3) / (dspu2 - dspl2);
 
-                        if (calculatedPressure5 <= 0) { calculatedPressure5 = 0.000611657; }
+                        if (calculatedPressure5 <= 0) { calculatedPressure5 = IAWPS.Constants.Pt; }
                         if (calculatedPressure5 > 100) { calculatedPressure5 = 100; }
 
                         sCalc2 = IAWPS.Region2.PT2.CalcPT2(calculatedPressure5, t, OutputCodes.Entropy, false);
@@ -787,7 +787,7 @@ namespace ZalneRio
                     double p7 = IAWPS.Region4.PTSat.CalcPTSat(t7);
                     // Below the triple-point pressure no two-phase state exists, so result stays
                     // NaN.
-                    if (p7 >= 611.657E-6)
+                    if (p7 >= IAWPS.Constants.Pt)
                     {
                         double hf = IAWPS.Region1.PT1.CalcPT1(p7, t7, OutputCodes.Enthalpy);
                         bool b = p7 <= 10;
@@ -844,7 +844,7 @@ namespace ZalneRio
                     {
                         double calculatedpressure = calculatedpressure2 - dupu * (calculatedpressure2 - calculatedpressure1) / (dupu - dupl);
 
-                        if (calculatedpressure <= 0) { calculatedpressure = 0.000611657; }
+                        if (calculatedpressure <= 0) { calculatedpressure = IAWPS.Constants.Pt; }
                         if (calculatedpressure > 100) { calculatedpressure = 100; }
 
                         uCalc = IAWPS.Region1.PT1.CalcPT1(calculatedpressure, t, OutputCodes.InternalEnergy);
@@ -872,7 +872,7 @@ namespace ZalneRio
                         calculatedPressure3 = B23.P23(t);
 
                     bool a = calculatedPressure3 <= 10;
-                    double calculatedPressure4 = calculatedPressure3 - (calculatedPressure3 - 0.000611657) * 0.2;
+                    double calculatedPressure4 = calculatedPressure3 - (calculatedPressure3 - IAWPS.Constants.Pt) * 0.2;
                     double hpl2 = IAWPS.Region2.PT2.CalcPT2(calculatedPressure3, t, OutputCodes.InternalEnergy, a);
                     double hpu2 = IAWPS.Region2.PT2.CalcPT2(calculatedPressure4, t, OutputCodes.InternalEnergy, false);
                     double dhpl2 = (hpl2 - u) / u;
@@ -885,7 +885,7 @@ namespace ZalneRio
                     {
                         calculatedPressure5 = calculatedPressure4 - dhpu2 * (calculatedPressure4 - calculatedPressure3) / (dhpu2 - dhpl2);
 
-                        if (calculatedPressure5 <= 0) { calculatedPressure5 = 0.000611657; }
+                        if (calculatedPressure5 <= 0) { calculatedPressure5 = IAWPS.Constants.Pt; }
                         if (calculatedPressure5 > 100) { calculatedPressure5 = 100; }
 
                         uCalc2 = IAWPS.Region2.PT2.CalcPT2(calculatedPressure5, t, OutputCodes.InternalEnergy, false);
@@ -1000,7 +1000,7 @@ namespace ZalneRio
                     {
                         double calculatedpressure = calculatedpressure2 - dvpu * (calculatedpressure2 - calculatedpressure1) / (dvpu - dvpl);
 
-                        if (calculatedpressure <= 0) { calculatedpressure = 0.000611657; }
+                        if (calculatedpressure <= 0) { calculatedpressure = IAWPS.Constants.Pt; }
                         if (calculatedpressure > 100) { calculatedpressure = 100; }
 
                         vCalc = IAWPS.Region1.PT1.CalcPT1(calculatedpressure, t, OutputCodes.SpecificVolume);
@@ -1032,7 +1032,7 @@ namespace ZalneRio
                     // The region 2 volume search walks pressure down from the upper limit. It uses
                     // the same shrink-on-overshoot rule: specific volume falls as pressure rises,
                     // so a computed v that is too large means the step went too far.
-                    double dP = (calculatedPressure3 - 0.000611657) / 10;
+                    double dP = (calculatedPressure3 - IAWPS.Constants.Pt) / 10;
                     double calculatedPressure4 = double.NaN;
                     double vCalc2 = double.NaN;
 
@@ -1042,7 +1042,7 @@ namespace ZalneRio
 
                         // If the next pressure would fall below the triple-point pressure, the
                         // search stops and result stays NaN.
-                        if (calculatedPressure4 < 0.000611657) { break; }
+                        if (calculatedPressure4 < IAWPS.Constants.Pt) { break; }
 
                         vCalc2 = IAWPS.Region2.PT2.CalcPT2(calculatedPressure4, t, OutputCodes.SpecificVolume, false);
 
@@ -1095,7 +1095,7 @@ namespace ZalneRio
             string uError = "";
 
 
-            if (!(p >= 611.657E-6 && p <= 100)) { pError = "Pressure value must be between " + UMSConverter.PressureForOutput(611.657E-6, umSystem).ToString() + " and " + UMSConverter.PressureForOutput(100, umSystem).ToString(); }
+            if (!(p >= IAWPS.Constants.Pt && p <= 100)) { pError = "Pressure value must be between " + UMSConverter.PressureForOutput(IAWPS.Constants.Pt, umSystem).ToString() + " and " + UMSConverter.PressureForOutput(100, umSystem).ToString(); }
             if (!(u >= -41.587373E-3 && u <= 4000)) { uError = "Internal Energy value must be between " + UMSConverter.InternalEnergyForOutput(-41.587373E-3, umSystem).ToString() + " and " + UMSConverter.InternalEnergyForOutput(4000, umSystem).ToString(); }
 
             if (pError != "" || uError != "") { throw new ParameterOutOfBoundsException(pError, uError); }
@@ -1115,7 +1115,7 @@ namespace ZalneRio
              
                     // This is the triple-point temperature, 273.16 K, not the 273.15 K used for
                     // the clamp below.
-                    double calculatedTemperature2 = 273.16;
+                    double calculatedTemperature2 = IAWPS.Constants.Tt;
                     double tlp = IAWPS.Region1.PT1.CalcPT1(p, calculatedTemperature1, OutputCodes.InternalEnergy);
                     double tup = IAWPS.Region1.PT1.CalcPT1(p,calculatedTemperature2, OutputCodes.InternalEnergy);
                     double dtlp = (tlp - u) / u;
@@ -1270,7 +1270,7 @@ namespace ZalneRio
             string pError = "";
             string vError = "";
 
-            if (!(p >= 611.657E-6 && p <= 100)) { pError = "Pressure value must be between " + UMSConverter.PressureForOutput(611.657E-6, umSystem).ToString() + " and " + UMSConverter.PressureForOutput(100, umSystem).ToString(); }
+            if (!(p >= IAWPS.Constants.Pt && p <= 100)) { pError = "Pressure value must be between " + UMSConverter.PressureForOutput(IAWPS.Constants.Pt, umSystem).ToString() + " and " + UMSConverter.PressureForOutput(100, umSystem).ToString(); }
             if (!(v >= 956.69E-6 && v <= 1000)) { vError = "Specific volume value must be between " + UMSConverter.VolumeForOutput(956.69E-6, umSystem).ToString() + " and " + UMSConverter.VolumeForOutput(1000, umSystem).ToString(); }
 
             if (pError != "" || vError != "") { throw new ParameterOutOfBoundsException(pError, vError); }
@@ -1346,7 +1346,7 @@ namespace ZalneRio
                     {
                         calculatedTemperature6 = calculatedTemperature5 - dvup2 * (calculatedTemperature5 - calculatedTemperature4) / (dvup2 - dvlp2);
                         // A guess below 273.15 K is reset to 273.16 K, not to 273.15 K.
-                        if (calculatedTemperature6 < 273.15) { calculatedTemperature6 = 273.16; }
+                        if (calculatedTemperature6 < 273.15) { calculatedTemperature6 = IAWPS.Constants.Tt; }
                         if (calculatedTemperature6 > 1073.15) { calculatedTemperature6 = 1073.15; }
 
                         vCalc2 = IAWPS.Region2.PT2.CalcPT2(p, calculatedTemperature6, OutputCodes.SpecificVolume, false);
@@ -1465,7 +1465,7 @@ namespace ZalneRio
             bool b = pSat <= 10;
             double hfsat = IAWPS.Region1.PT1.CalcPT1(pSat, t, OutputCodes.Enthalpy);
             double hgsat = IAWPS.Region2.PT2.CalcPT2(pSat, t, OutputCodes.Enthalpy, b);
-            if (h >= hfsat && h <= hgsat && t <= 647.096)
+            if (h >= hfsat && h <= hgsat && t <= IAWPS.Constants.Tc)
             {
                 region = "4";
                 return region;
@@ -1527,7 +1527,7 @@ namespace ZalneRio
             bool b = pSat <= 10;
             double sfsat = IAWPS.Region1.PT1.CalcPT1(pSat, t, OutputCodes.Entropy);
             double sgsat = IAWPS.Region2.PT2.CalcPT2(pSat, t, OutputCodes.Entropy, b);
-            if (s >= sfsat && s <= sgsat && t <= 647.096)
+            if (s >= sfsat && s <= sgsat && t <= IAWPS.Constants.Tc)
             {
                 region = "4";
                 return region;
@@ -1587,7 +1587,7 @@ namespace ZalneRio
             bool b = pSat <= 10;
             double ufsat = IAWPS.Region1.PT1.CalcPT1(pSat, t, OutputCodes.InternalEnergy);
             double ugsat = IAWPS.Region2.PT2.CalcPT2(pSat, t, OutputCodes.InternalEnergy, b);
-            if (u >= ufsat && u <= ugsat && t <= 647.096)
+            if (u >= ufsat && u <= ugsat && t <= IAWPS.Constants.Tc)
             {
                 region = "4";
                 return region;
@@ -1636,7 +1636,7 @@ namespace ZalneRio
             bool b = pSat <= 10;
             double vfsat = IAWPS.Region1.PT1.CalcPT1(pSat, t,OutputCodes.SpecificVolume);
             double vgsat = IAWPS.Region2.PT2.CalcPT2(pSat, t, OutputCodes.SpecificVolume,b);
-            if (v >= vfsat && v <= vgsat && t <= 647.096)
+            if (v >= vfsat && v <= vgsat && t <= IAWPS.Constants.Tc)
             {
                 region = "4";
                 return region;
@@ -1689,7 +1689,7 @@ namespace ZalneRio
             bool b = p <= 10;
             double utT = IAWPS.Region1.PT1.CalcPT1(p, tT, OutputCodes.InternalEnergy);
             double ugT = IAWPS.Region2.PT2.CalcPT2(p, tT, OutputCodes.InternalEnergy, b);
-            if (u >= utT && u <= ugT && p <= 22.064)
+            if (u >= utT && u <= ugT && p <= IAWPS.Constants.Pc)
             {
                 region = "4";
                 return region;
@@ -1742,7 +1742,7 @@ namespace ZalneRio
             bool b = p <= 10;
             double vfT = IAWPS.Region1.PT1.CalcPT1(p, pT, OutputCodes.SpecificVolume);
             double vgT = IAWPS.Region2.PT2.CalcPT2(p, pT, OutputCodes.SpecificVolume, b);
-            if (v >= vfT && v <= vgT && p <= 22.064)
+            if (v >= vfT && v <= vgT && p <= IAWPS.Constants.Pc)
             {
                 region = "4";
                 return region;

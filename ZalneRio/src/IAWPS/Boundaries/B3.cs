@@ -397,7 +397,7 @@ namespace ZalneRio.IAWPS.Boundaries
                         r = "3k";
                     }
                 }
-                else if (p > 22.064 && p <= 22.11)
+                else if (p > Constants.Pc && p <= 22.11)
                 {
                     if (t >= (623.15) && t <= T3cd(p))
                     {
@@ -439,7 +439,7 @@ namespace ZalneRio.IAWPS.Boundaries
                         r = "3k";
                     }
                 }
-                else if (p > 21.93161551 && p <= 22.064 && t <= Region4.TPSat.CalcTPSat(p))
+                else if (p > 21.93161551 && p <= Constants.Pc && t <= Region4.TPSat.CalcTPSat(p))
                 {
                     if (t >= 623.15 && t <= T3cd(p))
                     {
@@ -479,7 +479,7 @@ namespace ZalneRio.IAWPS.Boundaries
                     }
                 }
 
-                else if (p > 21.90096265 && p <= 22.064 && t >= Region4.TPSat.CalcTPSat(p))
+                else if (p > 21.90096265 && p <= Constants.Pc && t >= Region4.TPSat.CalcTPSat(p))
                 {
                     if (t <= T3wx(p))
                     {

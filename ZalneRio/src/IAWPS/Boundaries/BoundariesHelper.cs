@@ -24,8 +24,8 @@ namespace ZalneRio.IAWPS.Boundaries
 
             // Regions 1 to 3 span 273.15 K to 1073.15 K up to 100 MPa, while the high-temperature
             // band above 1073.15 K is only accepted up to 50 MPa.
-            bool isBetweenRegionPT1And3 = p >= 611.657E-6 && p <= 100 && t >= 273.15 && t <= 1073.15;
-            bool isBetweenRegionPT2And5 = p >= 611.657E-6 && p <= 50 && t > 1073.15 && t <= 2273.15;
+            bool isBetweenRegionPT1And3 = p >= Constants.Pt && p <= 100 && t >= 273.15 && t <= 1073.15;
+            bool isBetweenRegionPT2And5 = p >= Constants.Pt && p <= 50 && t > 1073.15 && t <= 2273.15;
             if (!isBetweenRegionPT1And3 && !isBetweenRegionPT2And5) 
             {
                 return regionNumber;
@@ -94,7 +94,7 @@ namespace ZalneRio.IAWPS.Boundaries
 
             // The lower enthalpy limit is slightly below zero so that the coldest valid liquid
             // state is still accepted.
-            bool isBetweenRegion1Region2And3 = p >= 611.657E-6 && p <= 100 && h >= -0.041587373 && h <= 4500;
+            bool isBetweenRegion1Region2And3 = p >= Constants.Pt && p <= 100 && h >= -0.041587373 && h <= 4500;
             if (!isBetweenRegion1Region2And3)
             {
                 return regionNumber;
@@ -197,7 +197,7 @@ namespace ZalneRio.IAWPS.Boundaries
 
             // The entropy limits mirror the enthalpy limits of the p-h lookup, including a small
             // negative lower bound.
-            bool isBetweenRegion1Region2And3 = p >= 611.657E-6 && p<=100 && s >= -0.15455E-3 && s <= 12;
+            bool isBetweenRegion1Region2And3 = p >= Constants.Pt && p<=100 && s >= -0.15455E-3 && s <= 12;
             if (!isBetweenRegion1Region2And3)
             {
                 return regionNumber;
@@ -256,7 +256,7 @@ namespace ZalneRio.IAWPS.Boundaries
                         regionNumber = "2b";
                     }
                 }
-                else if (s <= 4.41202148223476)
+                else if (s <= Constants.Sc)
                 {
                     regionNumber = "3a";
                 }
@@ -280,7 +280,7 @@ namespace ZalneRio.IAWPS.Boundaries
             string regionNumber = "";
             // The upper bound 22.064 MPa limits quality inputs to pressures at or below it, since
             // only the two-phase region is returned.
-            bool isBetweenRegion1Region2And3 = p >= 611.657E-6 && p <= 22.064 && x >= 0 && x <= 1;
+            bool isBetweenRegion1Region2And3 = p >= Constants.Pt && p <= Constants.Pc && x >= 0 && x <= 1;
             if (!isBetweenRegion1Region2And3)
             {
                 return regionNumber;
@@ -302,7 +302,7 @@ namespace ZalneRio.IAWPS.Boundaries
             string regionNumber = "";
             // The upper bound 647.096 K is the same reducing temperature used by the
             // surface-tension formula; above it no two-phase state is accepted.
-            bool isBetweenRegion1Region2And3 = t >= 273.15 && t <= 647.096 && x >= 0 && x <= 1;
+            bool isBetweenRegion1Region2And3 = t >= 273.15 && t <= Constants.Tc && x >= 0 && x <= 1;
             if (!isBetweenRegion1Region2And3)
             {
                 return regionNumber;
@@ -361,7 +361,7 @@ namespace ZalneRio.IAWPS.Boundaries
                     regionNumber = "1";
                 }
             }
-            else if (s > 3.77828134 && s <= 4.41202148223476)
+            else if (s > 3.77828134 && s <= Constants.Sc)
             {
                 double hl13 = B13.HL3a(s);
                 if (h >= hl13)
@@ -373,7 +373,7 @@ namespace ZalneRio.IAWPS.Boundaries
                     regionNumber = "4";
                 }
             }
-            else if (s > 4.41202148223476 && s <= 5.048096828)
+            else if (s > Constants.Sc && s <= 5.048096828)
             {
                 double hv23 = B23.HV2c3b(s);
                 if (h >= hv23)

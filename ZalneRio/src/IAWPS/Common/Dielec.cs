@@ -62,9 +62,9 @@ namespace ZalneRio.IAWPS.Common
 		{
 			double DIELEC = 0;
 			
-			double p = ro / 322;
+			double delta = ro / Constants.ROc;
 			double pm = ro / Mw;
-			double phi = 647.096 / t;
+			double phi = Constants.Tc / t;
 			double g;
 			int i;
 			
@@ -73,10 +73,10 @@ namespace ZalneRio.IAWPS.Common
 			// is applied separately below.
 			for (i = 0; i < 11; i++)
 			{
-				g += ni[i] * Math.Pow(p, Ii[i]) * Math.Pow(phi, Ji[i]);
+				g += ni[i] * Math.Pow(delta, Ii[i]) * Math.Pow(phi, Ji[i]);
 			}
 
-			g = g + ni[11]*p*Math.Pow(t/228 - 1, -1.2) + 1;
+			g = g + ni[11]*delta*Math.Pow(t/228 - 1, -1.2) + 1;
 
 			double pM = Na*mu*mu*pm*g/(epsilon0*kappa*t);
 			double y = Na*alpha*pm/(3*epsilon0);

@@ -51,7 +51,7 @@ namespace ZalneRio.IAWPS.Common
 
             // tau is zero at 647.096 K, which gives zero tension there; above that temperature tau
             // is negative and Math.Pow returns NaN for the non-integer exponent.
-            double tau = 1 - t / 647.096;
+            double tau = 1 - t / Constants.Tc;
 
             //σ = 235,8 [1 - (T/647,096)]1,256 ・ [1 - 0,625 ・ [1 - (T/647,096)]]
             sigma = B * Math.Pow(tau, miu) * (1 + b * tau);

@@ -185,12 +185,12 @@ namespace ZalneRio.IAWPS.Region1
                outputValue = p;
                break;
             case OutputCodes.Enthalpy: //Enthalpy
-               // 0.461526 is the specific gas constant in kJ/(kg K), so enthalpy comes out in
+               // Constants.R is the specific gas constant in kJ/(kg K), so enthalpy comes out in
                // kJ/kg.
-               outputValue = tau * GammaTau(pi, tau) * 0.461526 * t;
+               outputValue = tau * GammaTau(pi, tau) * Constants.R * t;
                break;
             case OutputCodes.Entropy: //Entropy
-               outputValue = 0.461526 * (tau * GammaTau(pi, tau) - Gamma(pi, tau));
+               outputValue = Constants.R * (tau * GammaTau(pi, tau) - Gamma(pi, tau));
                break;
             case OutputCodes.Quality: //Quality
                outputValue = 0;
@@ -198,28 +198,28 @@ namespace ZalneRio.IAWPS.Region1
             case OutputCodes.Density: //Density
                // Specific volume is in m3/kg after p * 1000 turns MPa into kPa; density is its
                // reciprocal.
-               outputValue = 1 / ((0.461526 * t * pi * (GammaPi(pi, tau))) / (p * 1000));
+               outputValue = 1 / ((Constants.R * t * pi * (GammaPi(pi, tau))) / (p * 1000));
                break;
             case OutputCodes.InternalEnergy: //Internal Energy
-               outputValue = 0.461526 * t * (tau * (GammaTau(pi, tau)) - pi * (GammaPi(pi, tau)));
+               outputValue = Constants.R * t * (tau * (GammaTau(pi, tau)) - pi * (GammaPi(pi, tau)));
                break;
             case OutputCodes.IsobaricHeatCapacity: //Isobaric heat capacity
-               outputValue = -0.461526 * (tau * tau) * GammaTauTau(pi, tau);
+               outputValue = -Constants.R * (tau * tau) * GammaTauTau(pi, tau);
                break;
             case OutputCodes.IsochoricHeatCapacity: //Isochoric heat capacity
                // Isochoric heat capacity subtracts a term divided by GammaPiPi, so it is undefined
                // where that derivative is zero.
-               outputValue = 0.461526 * (-(tau * tau) * GammaTauTau(pi, tau) +
+               outputValue = Constants.R * (-(tau * tau) * GammaTauTau(pi, tau) +
                                          Math.Pow(
                                             GammaPi(pi, tau) -
                                             tau * GammaPiTau(pi, tau), 2) / GammaPiPi
                                             (pi, tau));
                break;
             case OutputCodes.SpecificVolume: //Specific volume
-               outputValue = (0.461526 * t * pi * (GammaPi(pi, tau))) / (p * 1000);
+               outputValue = (Constants.R * t * pi * (GammaPi(pi, tau))) / (p * 1000);
                break;
             case OutputCodes.SpeedOfSound: //Speed of sound
-               h = 0.461526 * t * Math.Pow(GammaPi(pi, tau), 2);
+               h = Constants.R * t * Math.Pow(GammaPi(pi, tau), 2);
                le = Math.Pow(GammaPi(pi, tau) - tau * GammaPiTau(pi, tau), 2) / ((tau * tau) *
                                                                                  GammaTauTau(pi, tau)) -
                     GammaPiPi(pi, tau);
@@ -238,12 +238,12 @@ namespace ZalneRio.IAWPS.Region1
                outputValue = SurfaceTension.CalcSurfaceTension(t);
                break;
             case OutputCodes.HelmholtzFreeEnergy: //Helmholtz free energy
-               h = 0.461526 * t * (tau * (GammaTau(pi, tau)) - pi * (GammaPi(pi, tau)));
-               s = 0.461526 * (tau * GammaTau(pi, tau) - Gamma(pi, tau));
+               h = Constants.R * t * (tau * (GammaTau(pi, tau)) - pi * (GammaPi(pi, tau)));
+               s = Constants.R * (tau * GammaTau(pi, tau) - Gamma(pi, tau));
                outputValue = h - (s * t);
                break;
             case OutputCodes.GibbsFreeEnergy: //Gibbs free energy
-               outputValue = Gamma(pi, tau) * 0.461526 * t;
+               outputValue = Gamma(pi, tau) * Constants.R * t;
                break;
             case OutputCodes.CompressibilityFactor: //Compressibility factor
                outputValue = pi * (GammaPi(pi, tau));
@@ -253,23 +253,23 @@ namespace ZalneRio.IAWPS.Region1
                outputValue = -(1 / p) * pi * GammaPiPi(pi, tau) / GammaPi(pi, tau);
                break;
             case OutputCodes.JouleThompsonCoefficient: //Joule-Thomson coefficient
-               d = 0.461526 * t * pi * (GammaPi(pi, tau)) / (p * 1000);
-               r = -0.461526 * (tau * tau) * GammaTauTau(pi, tau);
+               d = Constants.R * t * pi * (GammaPi(pi, tau)) / (p * 1000);
+               r = -Constants.R * (tau * tau) * GammaTauTau(pi, tau);
                w = 1 / t * (1 - tau * GammaPiTau(pi, tau) / GammaPi(pi, tau));
                outputValue = -d * (1 - t * w) / r;
                break;
             case OutputCodes.IsotermalJouleThompsonCoefficient: //Isothermal Joule-Thomson coefficient
                soL = 1 / t * (1 - tau * GammaPiTau(pi, tau) / GammaPi(pi, tau));
-               nuL = 0.461526 * t * pi * (GammaPi(pi, tau)) / (p * 1000);
+               nuL = Constants.R * t * pi * (GammaPi(pi, tau)) / (p * 1000);
                outputValue = nuL * (1 - t * soL);
                break;
             case OutputCodes.ThermalExpansionCoefficient: //Thermal expansion cofficient
                outputValue = 1 / t * (1 - tau * GammaPiTau(pi, tau) / GammaPi(pi, tau));
                break;
             case OutputCodes.PrandtlNumber: //Prandt number         
-               h = -0.461526 * tau * tau * GammaTauTau(pi, tau);
+               h = -Constants.R * tau * tau * GammaTauTau(pi, tau);
                // Here s holds density, computed inline from specific volume, not entropy.
-               s = 1 / ((0.461526 * t * pi * GammaPi(pi, tau)) / (p * 1000));
+               s = 1 / ((Constants.R * t * pi * GammaPi(pi, tau)) / (p * 1000));
                thConL = ThCond.CalcThCond(t, s);
                f = Viscosity.CalcViscosity(t, s);
                // Heat capacity is in kJ/(kg K), so 1000 makes the ratio dimensionless.

@@ -84,7 +84,7 @@ namespace ZalneRio.IAWPS.Region2
         /// This constant is in kJ/(kg K). Because of that, several outputs below multiply p by
         /// 1000, or the result by 1000, to line up units.
         /// </summary>
-        private const double GasConstant = 0.461526;
+        private const double GasConstant = Constants.R;
 
         //-----------------------------------------------------------------------
         // Base equations

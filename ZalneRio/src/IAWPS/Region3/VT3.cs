@@ -121,8 +121,8 @@ namespace ZalneRio.IAWPS.Region3
 
             // Critical density (kg/m3) and critical temperature (K) used to reduce density and
             // temperature.
-            Double roRed = 322;
-            Double tRed = 647.096;
+            Double roRed = Constants.ROc;
+            Double tRed = Constants.Tc;
 
             Double v = 1 / ro;
             Double delta = ro / roRed;
@@ -137,29 +137,29 @@ namespace ZalneRio.IAWPS.Region3
                 // the result is in MPa.
                 case OutputCodes.Pressure: result = 0.000461526 * t * ro * delta * FiDelta(delta, tau);
                     break;
-                case OutputCodes.Enthalpy: result = (0.461526) * t * (tau * FiTau(delta, tau) + delta * FiDelta(delta, tau));
+                case OutputCodes.Enthalpy: result = Constants.R * t * (tau * FiTau(delta, tau) + delta * FiDelta(delta, tau));
                     break;
-                case OutputCodes.Entropy: result = (0.461526) * (tau * FiTau(delta, tau) - Fi(delta, tau));
+                case OutputCodes.Entropy: result = Constants.R * (tau * FiTau(delta, tau) - Fi(delta, tau));
                     break;
                 case OutputCodes.Density:  // [kg/m3]
                     // Round trip through v = 1/ro; ro = 0 gives infinity.
                     result = 1 / v;
                     break;
-                case OutputCodes.InternalEnergy: result = (0.461526) * t * tau * FiTau(delta, tau);
+                case OutputCodes.InternalEnergy: result = Constants.R * t * tau * FiTau(delta, tau);
                     break;
                 case OutputCodes.IsobaricHeatCapacity:
-                    result = (0.461526) * (-tau * tau * FiTauTau(delta, tau) +
+                    result = Constants.R * (-tau * tau * FiTauTau(delta, tau) +
                              (Math.Pow((delta * FiDelta(delta, tau) - delta * tau * FiDeltaTau(delta, tau)), 2)) /
                              (2 * delta * FiDelta(delta, tau) + delta * delta * FiDeltaDelta(delta, tau))
                              );
                     break;
-                case OutputCodes.IsochoricHeatCapacity: result = -(0.461526) * tau * tau * FiTauTau(delta, tau);
+                case OutputCodes.IsochoricHeatCapacity: result = -Constants.R * tau * tau * FiTauTau(delta, tau);
                     break;
                 case OutputCodes.SpecificVolume: result = v;
                     break;
                 case OutputCodes.SpeedOfSound:
                     // The factor 1000 converts kJ/kg to J/kg so the root yields m/s.
-                    result = Math.Pow(((0.461526) * t * (1000) * (2 * delta * FiDelta(delta, tau) + delta * delta * FiDeltaDelta(delta, tau) -
+                    result = Math.Pow((Constants.R * t * (1000) * (2 * delta * FiDelta(delta, tau) + delta * delta * FiDeltaDelta(delta, tau) -
                                      (Math.Pow((delta * FiDelta(delta, tau) - delta * tau * FiDeltaTau(delta, tau)), 2)) /
                                      (tau * tau * FiTauTau(delta, tau)))), 0.5);
                     break;
@@ -172,11 +172,11 @@ namespace ZalneRio.IAWPS.Region3
                 case OutputCodes.SurfaceTension: result = SurfaceTension.CalcSurfaceTension(t);
                     break;
                 // Helmholtz energy comes directly from f = R t phi.
-                case OutputCodes.HelmholtzFreeEnergy: result = Fi(delta, tau) * t * (0.461526);
+                case OutputCodes.HelmholtzFreeEnergy: result = Fi(delta, tau) * t * Constants.R;
                     break;
                 case OutputCodes.GibbsFreeEnergy:
-                    Double h =  (0.461526) * t * (tau * FiTau(delta, tau) + delta * FiDelta(delta, tau));
-                    Double s = (0.461526) * (tau * FiTau(delta, tau) - Fi(delta, tau));
+                    Double h =  Constants.R * t * (tau * FiTau(delta, tau) + delta * FiDelta(delta, tau));
+                    Double s = Constants.R * (tau * FiTau(delta, tau) - Fi(delta, tau));
                     result = h - s*t;
                     break;
                 case OutputCodes.CompressibilityFactor: result =  delta * FiDelta(delta, tau);
@@ -193,7 +193,7 @@ namespace ZalneRio.IAWPS.Region3
                 case OutputCodes.JouleThompsonCoefficient:
                     // Recursive call for alpha; that case does not recurse, so there is no loop.
                     double tmp1 = CalcVT3(ro, t, OutputCodes.ThermalExpansionCoefficient);
-                    double tmp2 = (0.461526) *
+                    double tmp2 = Constants.R *
                                      (-tau*tau*FiTauTau(delta, tau) +
                                      (Math.Pow((delta*FiDelta(delta, tau) - delta*tau*FiDeltaTau(delta, tau)),2))/
                                      (2*delta*FiDelta(delta, tau) + delta*delta*FiDeltaDelta(delta, tau))
@@ -214,7 +214,7 @@ namespace ZalneRio.IAWPS.Region3
                     break;
                 case OutputCodes.PrandtlNumber:
                     //Cp= IsobaricHeatCapacity
-                    double tmp8 = (0.461526) *
+                    double tmp8 = Constants.R *
                                      (-tau * tau * FiTauTau(delta, tau) +
                                      (Math.Pow((delta * FiDelta(delta, tau) - delta * tau * FiDeltaTau(delta, tau)), 2)) /
                                      (2 * delta * FiDelta(delta, tau) + delta * delta * FiDeltaDelta(delta, tau))

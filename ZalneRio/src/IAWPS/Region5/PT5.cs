@@ -222,11 +222,11 @@ namespace ZalneRio.IAWPS.Region5
                     result = p;
                                                 break;
                 case OutputCodes.Enthalpy:
-                    // 0.461526 is the specific gas constant in kJ/(kg K), so h comes out in kJ/kg.
-                    result = (0.461526) * t * tau * (Gamma0Tau(pi,tau) + GammaRTau(pi,tau));
+                    // Constants.R is the specific gas constant in kJ/(kg K), so h comes out in kJ/kg.
+                    result = Constants.R * t * tau * (Gamma0Tau(pi,tau) + GammaRTau(pi,tau));
                     break;
                 case OutputCodes.Entropy:
-                    result = (0.461526) * (tau * (Gamma0Tau(pi,tau) + GammaRTau(pi,tau)) - (Gamma0(pi,tau) + GammaR(pi,tau)));
+                    result = Constants.R * (tau * (Gamma0Tau(pi,tau) + GammaRTau(pi,tau)) - (Gamma0(pi,tau) + GammaR(pi,tau)));
                     break;
                 case OutputCodes.Quality:
                     // Steam in this region is always treated as fully vapour, so quality is fixed
@@ -236,30 +236,30 @@ namespace ZalneRio.IAWPS.Region5
                 case OutputCodes.Density:  // [kg/m3]
                     // Specific volume is R*t*pi*gamma_pi/p in kJ/(kg MPa); dividing by TRed (1000)
                     // turns it into m3/kg before inverting to kg/m3.
-                    result = 1 / ((0.461526) * t * pi * (Gamma0Pi(pi) + GammaRPi(pi,tau)) / (p * TRed));
+                    result = 1 / (Constants.R * t * pi * (Gamma0Pi(pi) + GammaRPi(pi,tau)) / (p * TRed));
                     break;
                 case OutputCodes.InternalEnergy:
                     // Uses the internal-energy expression u = R t (tau gamma_tau - pi gamma_pi).
-                    result = (0.461526) * t * (tau * (Gamma0Tau(pi, tau) + GammaRTau(pi, tau)) - pi * (Gamma0Pi(pi) + GammaRPi(pi, tau)));
+                    result = Constants.R * t * (tau * (Gamma0Tau(pi, tau) + GammaRTau(pi, tau)) - pi * (Gamma0Pi(pi) + GammaRPi(pi, tau)));
                     break;
                 case OutputCodes.IsobaricHeatCapacity:
                     // Sign is negated because gamma_tautau is negative for stable states, which
                     // gives a positive cp.
-                    result =  -(0.461526) * tau * tau * (Gamma0TauTau(pi,tau)+GammaRTauTau(pi,tau));
+                    result =  -Constants.R * tau * tau * (Gamma0TauTau(pi,tau)+GammaRTauTau(pi,tau));
                     break;
                 case OutputCodes.IsochoricHeatCapacity:
                     // cv = cp minus a correction from the residual pi derivatives; the ideal pi
                     // terms cancel out of this combination.
-                    result = (0.461526) * (-(tau * tau) * (Gamma0TauTau(pi, tau) + GammaRTauTau(pi, tau)) -
+                    result = Constants.R * (-(tau * tau) * (Gamma0TauTau(pi, tau) + GammaRTauTau(pi, tau)) -
                                           (Math.Pow((1 + pi*GammaRPi(pi,tau) - tau*pi*GammaRPiTau(pi,tau)),2))/(1 -pi*pi*GammaRPiPi(pi,tau)) );
                     break;
                 case OutputCodes.SpecificVolume:
-                    result = (0.461526) * t*pi*(Gamma0Pi(pi)+GammaRPi(pi,tau))/(p*TRed);
+                    result = Constants.R * t*pi*(Gamma0Pi(pi)+GammaRPi(pi,tau))/(p*TRed);
                     break;
                 case OutputCodes.SpeedOfSound:
                     // The ideal-gas contributions are already folded into the constant 1 terms, so
                     // only residual pi derivatives appear here.
-                    temp = (0.461526) *t*(1+2*pi*GammaRPi(pi,tau)+pi*pi*Math.Pow(GammaRPi(pi,tau),2));
+                    temp = Constants.R *t*(1+2*pi*GammaRPi(pi,tau)+pi*pi*Math.Pow(GammaRPi(pi,tau),2));
                     double temp2 = 1 - pi * pi * GammaRPiPi(pi, tau) +
                            Math.Pow(1 + pi*GammaRPi(pi,tau)-tau*pi*GammaRPiTau(pi,tau),2)/(tau*tau*(Gamma0TauTau(pi,tau)+GammaRTauTau(pi,tau)));
                     // TRed converts kJ/kg to J/kg so that the square root yields m/s.
@@ -279,13 +279,13 @@ namespace ZalneRio.IAWPS.Region5
                 case OutputCodes.HelmholtzFreeEnergy:
                     // Despite the name h, this is the internal-energy expression, so h - s*t gives
                     // Helmholtz energy f = u - Ts.
-                    Double h = (0.461526) * t * (tau*(Gamma0Tau(pi,tau) + GammaRTau(pi,tau)) - pi*(Gamma0Pi(pi)+GammaRPi(pi,tau)));
-                    Double s = (0.461526) * (tau * (Gamma0Tau(pi, tau) + GammaRTau(pi, tau)) - (Gamma0(pi, tau) + GammaR(pi, tau)));
+                    Double h = Constants.R * t * (tau*(Gamma0Tau(pi,tau) + GammaRTau(pi,tau)) - pi*(Gamma0Pi(pi)+GammaRPi(pi,tau)));
+                    Double s = Constants.R * (tau * (Gamma0Tau(pi, tau) + GammaRTau(pi, tau)) - (Gamma0(pi, tau) + GammaR(pi, tau)));
                     result = h - s * t;
                     break;
                 case OutputCodes.GibbsFreeEnergy:
                     // Gibbs energy comes directly from g = R t gamma with no extra terms.
-                    result = (GammaR(pi, tau)+Gamma0(pi, tau))*(0.461526) * t;                    
+                    result = (GammaR(pi, tau)+Gamma0(pi, tau))*Constants.R * t;                    
                     break;
                 case OutputCodes.CompressibilityFactor:
                     // Z = p v / (R t) reduces to pi * gamma_pi, which is dimensionless.
@@ -301,15 +301,15 @@ namespace ZalneRio.IAWPS.Region5
                     // tmp1 is the thermal expansion coefficient in 1/K; the ideal mixed term is
                     // zero, so only the residual term remains.
                     double tmp1 = (1/t) * (1 -tau * (Gamma0PiTau()+GammaRPiTau(pi,tau))/(Gamma0Pi(pi) +GammaRPi(pi,tau) ));
-                    double tmp2 = (0.461526) * t * pi * (Gamma0Pi(pi) + GammaRPi(pi, tau)) / (p * TRed);
-                    double tmp3 = -(0.461526) * tau * tau * (Gamma0TauTau(pi, tau) + GammaRTauTau(pi, tau));
+                    double tmp2 = Constants.R * t * pi * (Gamma0Pi(pi) + GammaRPi(pi, tau)) / (p * TRed);
+                    double tmp3 = -Constants.R * tau * tau * (Gamma0TauTau(pi, tau) + GammaRTauTau(pi, tau));
                     // Joule-Thomson coefficient = -v (1 - T alpha) / cp; v is in m3/kg while cp
                     // stays in kJ/(kg K), so the units mix.
                     result = -tmp2 * (1 - t*tmp1)/tmp3;
                     break;
                 case OutputCodes.IsotermalJouleThompsonCoefficient:
                     double ttmp1 = (1 / t) * (1 - tau * (Gamma0PiTau() + GammaRPiTau(pi, tau)) / (Gamma0Pi(pi) + GammaRPi(pi, tau)));
-                    double ttmp2 = (0.461526) * t * pi * (Gamma0Pi(pi) + GammaRPi(pi, tau)) / (p * TRed);                    
+                    double ttmp2 = Constants.R * t * pi * (Gamma0Pi(pi) + GammaRPi(pi, tau)) / (p * TRed);                    
                     // Isothermal throttling coefficient v (1 - T alpha), using the same alpha and
                     // v as the Joule-Thomson case above.
                     result = ttmp2 * (1 - t * ttmp1);
@@ -319,10 +319,10 @@ namespace ZalneRio.IAWPS.Region5
                     break;
                 case OutputCodes.PrandtlNumber:
                     //Cp= IsobaricHeatCapacity
-                    double ttmp4 = -(0.461526) * tau * tau * (Gamma0TauTau(pi, tau) + GammaRTauTau(pi, tau));
+                    double ttmp4 = -Constants.R * tau * tau * (Gamma0TauTau(pi, tau) + GammaRTauTau(pi, tau));
                     // Density is computed inline, by the same formula as the Density case, instead
                     // of through a recursive call.
-                    double ttmp5 = 1 / ((0.461526) * t * pi * (Gamma0Pi(pi) + GammaRPi(pi, tau)) / (p * TRed));
+                    double ttmp5 = 1 / (Constants.R * t * pi * (Gamma0Pi(pi) + GammaRPi(pi, tau)) / (p * TRed));
                     double ttmp6 = ThCond.CalcThCond(t, ttmp5);
                     double ttmp7 = Viscosity.CalcViscosity(t, ttmp5);
                     // Pr = cp * mu / k; TRed converts cp from kJ to J so the ratio is
