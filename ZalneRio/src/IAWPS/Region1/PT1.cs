@@ -173,7 +173,7 @@ namespace ZalneRio.IAWPS.Region1
          double pi = p / PRed;
          double tau = TRed / t;
          //For speed
-         double h, s, d, r, w, soL, nuL, thConL, le, f;
+         double h, s, u, v, cp, alpha, ro, thConL, mu, le;
 
          #endregion
          switch (outputCode)
@@ -238,9 +238,9 @@ namespace ZalneRio.IAWPS.Region1
                outputValue = SurfaceTension.CalcSurfaceTension(t);
                break;
             case OutputCodes.HelmholtzFreeEnergy: //Helmholtz free energy
-               h = Constants.R * t * (tau * (GammaTau(pi, tau)) - pi * (GammaPi(pi, tau)));
+               u = Constants.R * t * (tau * (GammaTau(pi, tau)) - pi * (GammaPi(pi, tau)));
                s = Constants.R * (tau * GammaTau(pi, tau) - Gamma(pi, tau));
-               outputValue = h - (s * t);
+               outputValue = u - (s * t);
                break;
             case OutputCodes.GibbsFreeEnergy: //Gibbs free energy
                outputValue = Gamma(pi, tau) * Constants.R * t;
@@ -253,27 +253,27 @@ namespace ZalneRio.IAWPS.Region1
                outputValue = -(1 / p) * pi * GammaPiPi(pi, tau) / GammaPi(pi, tau);
                break;
             case OutputCodes.JouleThompsonCoefficient: //Joule-Thomson coefficient
-               d = Constants.R * t * pi * (GammaPi(pi, tau)) / (p * 1000);
-               r = -Constants.R * (tau * tau) * GammaTauTau(pi, tau);
-               w = 1 / t * (1 - tau * GammaPiTau(pi, tau) / GammaPi(pi, tau));
-               outputValue = -d * (1 - t * w) / r;
+               v = Constants.R * t * pi * (GammaPi(pi, tau)) / (p * 1000);
+               cp = -Constants.R * (tau * tau) * GammaTauTau(pi, tau);
+               alpha = 1 / t * (1 - tau * GammaPiTau(pi, tau) / GammaPi(pi, tau));
+               outputValue = -v * (1 - t * alpha) / cp;
                break;
             case OutputCodes.IsotermalJouleThompsonCoefficient: //Isothermal Joule-Thomson coefficient
-               soL = 1 / t * (1 - tau * GammaPiTau(pi, tau) / GammaPi(pi, tau));
-               nuL = Constants.R * t * pi * (GammaPi(pi, tau)) / (p * 1000);
-               outputValue = nuL * (1 - t * soL);
+               alpha = 1 / t * (1 - tau * GammaPiTau(pi, tau) / GammaPi(pi, tau));
+               v = Constants.R * t * pi * (GammaPi(pi, tau)) / (p * 1000);
+               outputValue = v * (1 - t * alpha);
                break;
             case OutputCodes.ThermalExpansionCoefficient: //Thermal expansion cofficient
                outputValue = 1 / t * (1 - tau * GammaPiTau(pi, tau) / GammaPi(pi, tau));
                break;
             case OutputCodes.PrandtlNumber: //Prandt number         
-               h = -Constants.R * tau * tau * GammaTauTau(pi, tau);
-               // Here s holds density, computed inline from specific volume, not entropy.
-               s = 1 / ((Constants.R * t * pi * GammaPi(pi, tau)) / (p * 1000));
-               thConL = ThCond.CalcThCond(t, s);
-               f = Viscosity.CalcViscosity(t, s);
+               cp = -Constants.R * tau * tau * GammaTauTau(pi, tau);
+               // Density, computed inline from specific volume.
+               ro = 1 / ((Constants.R * t * pi * GammaPi(pi, tau)) / (p * 1000));
+               thConL = ThCond.CalcThCond(t, ro);
+               mu = Viscosity.CalcViscosity(t, ro);
                // Heat capacity is in kJ/(kg K), so 1000 makes the ratio dimensionless.
-               outputValue = (h * f) / (thConL * 1000);
+               outputValue = (cp * mu) / (thConL * 1000);
                break;
             case OutputCodes.StaticDielectricConstant: //Static dielectric constant        
                outputValue = Dielec.CalcDielec(t, CalcPT1(p, t, OutputCodes.Density));

@@ -367,12 +367,11 @@ namespace ZalneRio.IAWPS.Region2
                 case OutputCodes.HelmholtzFreeEnergy:
                     {
                         //Calcolo energia interna e entropia
-                        var h = GasConstant * t * (tau * (Gamma0Tau(pi, tau, metastable) + GammaRTau(pi, tau, metastable)) - pi * (Gamma0Pi(pi) + GammaRPi(pi, tau, metastable)));
-                        // The h variable holds internal energy, which is the InternalEnergy
-                        // formula, so h - s*t gives Helmholtz energy rather than Gibbs energy.
+                        var u = GasConstant * t * (tau * (Gamma0Tau(pi, tau, metastable) + GammaRTau(pi, tau, metastable)) - pi * (Gamma0Pi(pi) + GammaRPi(pi, tau, metastable)));
+                        // u - s*t gives Helmholtz energy rather than Gibbs energy.
                         var s = GasConstant * (tau * (Gamma0Tau(pi, tau, metastable) + GammaRTau(pi, tau, metastable)) - (Gamma0(pi, tau, metastable) + GammaR(pi, tau, metastable)));
                         //Calcola formula (13.8) [kJ/kg]
-                        outputValue = h - s * t;
+                        outputValue = u - s * t;
                     }
                     break;
                 case OutputCodes.GibbsFreeEnergy:
@@ -397,9 +396,9 @@ namespace ZalneRio.IAWPS.Region2
                         var v = GasConstant * t * pi * (Gamma0Pi(pi) + GammaRPi(pi, tau, metastable)) / (p * 1000);
                         // This is cp, computed with the same formula as the IsobaricHeatCapacity
                         // case.
-                        var ttau = -GasConstant * tau * tau * (Gamma0TauTau(pi, tau, metastable) + GammaRTauTau(pi, tau, metastable));
+                        var cp = -GasConstant * tau * tau * (Gamma0TauTau(pi, tau, metastable) + GammaRTauTau(pi, tau, metastable));
                         //Calcola formula (13.44
-                        outputValue = -v * (1 - t * X) / ttau;
+                        outputValue = -v * (1 - t * X) / cp;
                     }
                     break;
                 case OutputCodes.IsotermalJouleThompsonCoefficient:
@@ -419,17 +418,17 @@ namespace ZalneRio.IAWPS.Region2
                 case OutputCodes.PrandtlNumber:
                     {
                         //Calcolo derivata secondo tau
-                        var ttau = -GasConstant * tau * tau * (Gamma0TauTau(pi, tau, metastable) + GammaRTauTau(pi, tau, metastable));
+                        var cp = -GasConstant * tau * tau * (Gamma0TauTau(pi, tau, metastable) + GammaRTauTau(pi, tau, metastable));
                         //Calcolo volume specifico e densità
                         var v = GasConstant * t * pi * (Gamma0Pi(pi) + GammaRPi(pi, tau, metastable)) / (p * 1000);
                         // Density computed inline from v instead of by recursing, so conductivity
                         // and viscosity share one value.
                         var ro = 1 / v;
                         //Calcolo conducibilità termica e viscosità
-                        var ktd = ThCond.CalcThCond(t, ro);
-                        var ski = Viscosity.CalcViscosity(t, ro);
+                        var k = ThCond.CalcThCond(t, ro);
+                        var mu = Viscosity.CalcViscosity(t, ro);
                         //Calcola formula (13.44)[adimensionale]
-                        outputValue = ttau * ski / (ktd * 1000);
+                        outputValue = cp * mu / (k * 1000);
                     }
                     break;
                 case OutputCodes.StaticDielectricConstant:

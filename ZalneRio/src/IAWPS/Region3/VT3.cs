@@ -191,20 +191,24 @@ namespace ZalneRio.IAWPS.Region3
                     result = 1 / (v * p2 * p1);
                     break;
                 case OutputCodes.JouleThompsonCoefficient:
+                {
                     // Recursive call for alpha; that case does not recurse, so there is no loop.
-                    double tmp1 = CalcVT3(ro, t, OutputCodes.ThermalExpansionCoefficient);
-                    double tmp2 = Constants.R *
+                    double alpha = CalcVT3(ro, t, OutputCodes.ThermalExpansionCoefficient);
+                    double cp = Constants.R *
                                      (-tau*tau*FiTauTau(delta, tau) +
                                      (Math.Pow((delta*FiDelta(delta, tau) - delta*tau*FiDeltaTau(delta, tau)),2))/
                                      (2*delta*FiDelta(delta, tau) + delta*delta*FiDeltaDelta(delta, tau))
                              );
                     // Joule-Thomson coefficient = -v (1 - T alpha)/cp, with cp in kJ/(kg K).
-                    result = -(v * (1 - t * tmp1)) / tmp2;
+                    result = -(v * (1 - t * alpha)) / cp;
                     break;
+                }
                 case OutputCodes.IsotermalJouleThompsonCoefficient:
-                    double tmp3 = CalcVT3(ro, t, OutputCodes.ThermalExpansionCoefficient);
-                    result = v*(1 - t*tmp3);
+                {
+                    double alpha = CalcVT3(ro, t, OutputCodes.ThermalExpansionCoefficient);
+                    result = v*(1 - t*alpha);
                     break;
+                }
                 case OutputCodes.ThermalExpansionCoefficient:
                     // tmp5 is the relative pressure coefficient (dp/dT)/p along constant density.
                     double tmp5 = 1 / t * (1 - tau * FiDeltaTau(delta, tau) / FiDelta(delta, tau));
@@ -213,17 +217,18 @@ namespace ZalneRio.IAWPS.Region3
                     result = 1 / v * tmp5 / tmp6;
                     break;
                 case OutputCodes.PrandtlNumber:
-                    //Cp= IsobaricHeatCapacity
-                    double tmp8 = Constants.R *
+                {
+                    double cp = Constants.R *
                                      (-tau * tau * FiTauTau(delta, tau) +
                                      (Math.Pow((delta * FiDelta(delta, tau) - delta * tau * FiDeltaTau(delta, tau)), 2)) /
                                      (2 * delta * FiDelta(delta, tau) + delta * delta * FiDeltaDelta(delta, tau))
                              );
-                    double tmp9 = ThCond.CalcThCond(t, ro);
-                    double tmp10 = Viscosity.CalcViscosity(t, ro);
+                    double k = ThCond.CalcThCond(t, ro);
+                    double mu = Viscosity.CalcViscosity(t, ro);
                     // Pr = cp * mu / k; 1000 converts cp to J/(kg K).
-                    result = (tmp8) * (tmp10) / (tmp9 * (1000));
+                    result = cp * mu / (k * 1000);
                     break;
+                }
                 case OutputCodes.StaticDielectricConstant:
                     result = Dielec.CalcDielec(t, ro);
                     break;

@@ -277,11 +277,10 @@ namespace ZalneRio.IAWPS.Region5
                     result = SurfaceTension.CalcSurfaceTension(t);
                     break;
                 case OutputCodes.HelmholtzFreeEnergy:
-                    // Despite the name h, this is the internal-energy expression, so h - s*t gives
-                    // Helmholtz energy f = u - Ts.
-                    Double h = Constants.R * t * (tau*(Gamma0Tau(pi,tau) + GammaRTau(pi,tau)) - pi*(Gamma0Pi(pi)+GammaRPi(pi,tau)));
+                    // u - s*t gives Helmholtz energy f = u - Ts.
+                    Double u = Constants.R * t * (tau*(Gamma0Tau(pi,tau) + GammaRTau(pi,tau)) - pi*(Gamma0Pi(pi)+GammaRPi(pi,tau)));
                     Double s = Constants.R * (tau * (Gamma0Tau(pi, tau) + GammaRTau(pi, tau)) - (Gamma0(pi, tau) + GammaR(pi, tau)));
-                    result = h - s * t;
+                    result = u - s * t;
                     break;
                 case OutputCodes.GibbsFreeEnergy:
                     // Gibbs energy comes directly from g = R t gamma with no extra terms.
@@ -292,43 +291,45 @@ namespace ZalneRio.IAWPS.Region5
                     result = pi * (GammaRPi(pi, tau) + Gamma0Pi(pi));
                     break;
                 case OutputCodes.IsothermalCompressibility:
-                    double p1 = 1 / p;
-                    double p2 = (1 - pi * pi * GammaRPiPi(pi, tau));
-                    double p3 = (1 + pi * GammaRPi(pi, tau));
-                    result = p1 * p2 / p3;
+                    result = (1 / p) * (1 - pi * pi * GammaRPiPi(pi, tau)) / (1 + pi * GammaRPi(pi, tau));
                     break;
                 case OutputCodes.JouleThompsonCoefficient:                    
-                    // tmp1 is the thermal expansion coefficient in 1/K; the ideal mixed term is
+                {
+                    // alpha is the thermal expansion coefficient in 1/K; the ideal mixed term is
                     // zero, so only the residual term remains.
-                    double tmp1 = (1/t) * (1 -tau * (Gamma0PiTau()+GammaRPiTau(pi,tau))/(Gamma0Pi(pi) +GammaRPi(pi,tau) ));
-                    double tmp2 = Constants.R * t * pi * (Gamma0Pi(pi) + GammaRPi(pi, tau)) / (p * TRed);
-                    double tmp3 = -Constants.R * tau * tau * (Gamma0TauTau(pi, tau) + GammaRTauTau(pi, tau));
+                    double alpha = (1/t) * (1 -tau * (Gamma0PiTau()+GammaRPiTau(pi,tau))/(Gamma0Pi(pi) +GammaRPi(pi,tau) ));
+                    double v = Constants.R * t * pi * (Gamma0Pi(pi) + GammaRPi(pi, tau)) / (p * TRed);
+                    double cp = -Constants.R * tau * tau * (Gamma0TauTau(pi, tau) + GammaRTauTau(pi, tau));
                     // Joule-Thomson coefficient = -v (1 - T alpha) / cp; v is in m3/kg while cp
                     // stays in kJ/(kg K), so the units mix.
-                    result = -tmp2 * (1 - t*tmp1)/tmp3;
+                    result = -v * (1 - t*alpha)/cp;
                     break;
+                }
                 case OutputCodes.IsotermalJouleThompsonCoefficient:
-                    double ttmp1 = (1 / t) * (1 - tau * (Gamma0PiTau() + GammaRPiTau(pi, tau)) / (Gamma0Pi(pi) + GammaRPi(pi, tau)));
-                    double ttmp2 = Constants.R * t * pi * (Gamma0Pi(pi) + GammaRPi(pi, tau)) / (p * TRed);                    
+                {
+                    double alpha = (1 / t) * (1 - tau * (Gamma0PiTau() + GammaRPiTau(pi, tau)) / (Gamma0Pi(pi) + GammaRPi(pi, tau)));
+                    double v = Constants.R * t * pi * (Gamma0Pi(pi) + GammaRPi(pi, tau)) / (p * TRed);                    
                     // Isothermal throttling coefficient v (1 - T alpha), using the same alpha and
                     // v as the Joule-Thomson case above.
-                    result = ttmp2 * (1 - t * ttmp1);
+                    result = v * (1 - t * alpha);
                     break;
+                }
                 case OutputCodes.ThermalExpansionCoefficient:
                     result = (1 / t) * (1 - tau * (Gamma0PiTau() + GammaRPiTau(pi, tau)) / (Gamma0Pi(pi) + GammaRPi(pi, tau)));
                     break;
                 case OutputCodes.PrandtlNumber:
-                    //Cp= IsobaricHeatCapacity
-                    double ttmp4 = -Constants.R * tau * tau * (Gamma0TauTau(pi, tau) + GammaRTauTau(pi, tau));
+                {
+                    double cp = -Constants.R * tau * tau * (Gamma0TauTau(pi, tau) + GammaRTauTau(pi, tau));
                     // Density is computed inline, by the same formula as the Density case, instead
                     // of through a recursive call.
-                    double ttmp5 = 1 / (Constants.R * t * pi * (Gamma0Pi(pi) + GammaRPi(pi, tau)) / (p * TRed));
-                    double ttmp6 = ThCond.CalcThCond(t, ttmp5);
-                    double ttmp7 = Viscosity.CalcViscosity(t, ttmp5);
+                    double ro = 1 / (Constants.R * t * pi * (Gamma0Pi(pi) + GammaRPi(pi, tau)) / (p * TRed));
+                    double k = ThCond.CalcThCond(t, ro);
+                    double mu = Viscosity.CalcViscosity(t, ro);
                     // Pr = cp * mu / k; TRed converts cp from kJ to J so the ratio is
                     // dimensionless.
-                    result = ttmp4*ttmp7/(ttmp6*TRed);
+                    result = cp*mu/(k*TRed);
                     break;
+                }
                 case OutputCodes.StaticDielectricConstant:
                     result = Dielec.CalcDielec(t, CalcPT5(p, t, OutputCodes.Density));
                     break;
