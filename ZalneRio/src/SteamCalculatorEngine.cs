@@ -187,7 +187,7 @@ namespace ZalneRio
 
             double s = UMSConverter.EntropyForInput(entropy, umSystem);
             double p = UMSConverter.PressureForInput(pressure, umSystem);
-            double pT;
+            double t2a;
             string pError = "";
             string entropyError = "";
 
@@ -206,54 +206,54 @@ namespace ZalneRio
                         result = IAWPS.Region1.PT1.CalcPT1(p, t, outputCode);
                     break;
                 case "2a":
-                    pT = IAWPS.Region2.TPS2.CalcTPS2a(p, s);
+                    t2a = IAWPS.Region2.TPS2.CalcTPS2a(p, s);
                     // Backward region 2 temperatures above the region 2 limit are evaluated with
                     // the region 5 equations instead.
-                    if ((BoundariesHelper.GetRegionPT(p, pT)) == "5")
-                        result = IAWPS.Region5.PT5.CalcPT5(p, pT, outputCode);
-                    else if ((BoundariesHelper.GetRegionPT(p, pT)) == "2")
-                        result = IAWPS.Region2.PT2.CalcPT2(p, pT, outputCode, false);
+                    if ((BoundariesHelper.GetRegionPT(p, t2a)) == "5")
+                        result = IAWPS.Region5.PT5.CalcPT5(p, t2a, outputCode);
+                    else if ((BoundariesHelper.GetRegionPT(p, t2a)) == "2")
+                        result = IAWPS.Region2.PT2.CalcPT2(p, t2a, outputCode, false);
                     break;
                 case "2b":
-                    double t2 = IAWPS.Region2.TPS2.CalcTPS2b(p, s);
-                    if ((BoundariesHelper.GetRegionPT(p, t2)) == "5")
-                        result = IAWPS.Region5.PT5.CalcPT5(p, t2, outputCode);
-                    else if ((BoundariesHelper.GetRegionPT(p, t2)) == "2")
-                        result = IAWPS.Region2.PT2.CalcPT2(p, t2, outputCode, false);
+                    double t2b = IAWPS.Region2.TPS2.CalcTPS2b(p, s);
+                    if ((BoundariesHelper.GetRegionPT(p, t2b)) == "5")
+                        result = IAWPS.Region5.PT5.CalcPT5(p, t2b, outputCode);
+                    else if ((BoundariesHelper.GetRegionPT(p, t2b)) == "2")
+                        result = IAWPS.Region2.PT2.CalcPT2(p, t2b, outputCode, false);
                     break;
                 case "2c":
-                    double t3 = IAWPS.Region2.TPS2.CalcTPS2c(p, s);
-                    result = IAWPS.Region2.PT2.CalcPT2(p, t3, outputCode, false);
+                    double t2c = IAWPS.Region2.TPS2.CalcTPS2c(p, s);
+                    result = IAWPS.Region2.PT2.CalcPT2(p, t2c, outputCode, false);
                     break;
                 case "3a":
-                    double pT3 = IAWPS.Region3.TPS3.CalcTPS3a(p, s);
+                    double t3a = IAWPS.Region3.TPS3.CalcTPS3a(p, s);
                     // Any region 3 subregion label from the forward check, which all contain "3",
                     // counts as agreement.
-                    if (BoundariesHelper.GetRegionPT(p, pT3).Contains("3"))
+                    if (BoundariesHelper.GetRegionPT(p, t3a).Contains("3"))
                     {
                         double v = IAWPS.Region3.VPS3.CalcVPS3a(p, s);
-                        result = IAWPS.Region3.VT3.CalcVT3(1 / v, pT3, outputCode);
+                        result = IAWPS.Region3.VT3.CalcVT3(1 / v, t3a, outputCode);
                     }
                     break;
                 case "3b":
-                    double pT4 = IAWPS.Region3.TPS3.CalcTPS3b(p, s);
-                    if (BoundariesHelper.GetRegionPT(p, pT4).Contains("3"))
+                    double t3b = IAWPS.Region3.TPS3.CalcTPS3b(p, s);
+                    if (BoundariesHelper.GetRegionPT(p, t3b).Contains("3"))
                     {
-                        double v2 = IAWPS.Region3.VPS3.CalcVPS3b(p, s);
-                        result = IAWPS.Region3.VT3.CalcVT3(1 / v2, pT4, outputCode);
+                        double v = IAWPS.Region3.VPS3.CalcVPS3b(p, s);
+                        result = IAWPS.Region3.VT3.CalcVT3(1 / v, t3b, outputCode);
                     }
                     break;
                 case "4":
-                    // Despite its name, this holds the saturation temperature at p. It is passed
-                    // as the temperature to the region 1, 2 and 4 calls.
-                    double calculatedPressure = IAWPS.Region4.TPSat.CalcTPSat(p);
+                    // The saturation temperature at p is passed as the temperature to the region 1,
+                    // 2 and 4 calls.
+                    double tSat = IAWPS.Region4.TPSat.CalcTPSat(p);
                     bool b = p <= 10;
-                    double Sf = IAWPS.Region1.PT1.CalcPT1(p, calculatedPressure, OutputCodes.Entropy);
-                    double Sg = IAWPS.Region2.PT2.CalcPT2(p, calculatedPressure, OutputCodes.Entropy, b);
+                    double Sf = IAWPS.Region1.PT1.CalcPT1(p, tSat, OutputCodes.Entropy);
+                    double Sg = IAWPS.Region2.PT2.CalcPT2(p, tSat, OutputCodes.Entropy, b);
                     // Quality comes from the lever rule on entropy. It is not range-checked here,
                     // so inputs slightly off the dome can give x outside 0 to 1.
                     double x = (s - Sf) / (Sg - Sf);
-                    result = IAWPS.Region4.PT4.CalcPT4(p, calculatedPressure, x, outputCode);
+                    result = IAWPS.Region4.PT4.CalcPT4(p, tSat, x, outputCode);
                     break;
     }
             return ConvertToOutput(result, outputCode, umSystem);
@@ -296,9 +296,9 @@ namespace ZalneRio
                     // The chord starts at the saturation pressure, where region 1 begins for this
                     // temperature. Later guesses are clamped to the valid pressure span
                     // [611.657e-6 MPa, 100 MPa].
-                    const int dT = 20; // upper chord bound 20 MPa above the saturation pressure
+                    const int pOffset = 20; // upper chord bound 20 MPa above the saturation pressure
                     double calculatedpressure1 = IAWPS.Region4.PTSat.CalcPTSat(t);
-                    double calculatedpressure2 = calculatedpressure1 + dT;
+                    double calculatedpressure2 = calculatedpressure1 + pOffset;
                     double hpl = IAWPS.Region1.PT1.CalcPT1(calculatedpressure1, t, OutputCodes.Enthalpy);
                     double hpu = IAWPS.Region1.PT1.CalcPT1(calculatedpressure2, t, OutputCodes.Enthalpy);
                     // Residuals are relative to h, so h equal to zero divides by zero. This is
@@ -384,45 +384,45 @@ namespace ZalneRio
                     // The region 3 search is done over specific volume at fixed temperature,
                     // between the volume at the B23 pressure and the volume at 100 MPa. Guesses
                     // are clamped to that span.
-                    double PR = B23.P23(t);
-                    string subregion = B3.GetRegion(PR, t);
-                    double VPC = IAWPS.Region3.VPT3.vp3az(PR, t, subregion);
+                    double pB23 = B23.P23(t);
+                    string subregion = B3.GetRegion(pB23, t);
+                    double vB23 = IAWPS.Region3.VPT3.vp3az(pB23, t, subregion);
                     itError = 0.001;
                     subregion = B3.GetRegion(100, t);
-                    double VT = IAWPS.Region3.VPT3.vp3az(100, t, subregion);
-                    double vPC = VPC;
+                    double v100 = IAWPS.Region3.VPT3.vp3az(100, t, subregion);
+                    double calculatedVolume1 = vB23;
                     // The second starting volume lies 20% of the way from the B23-pressure volume
                     // toward the 100 MPa volume.
-                    double vCalc = vPC + (VT - vPC) * 0.2;
-                    double calcPC = IAWPS.Region3.VT3.CalcVT3(1 / vPC, t, OutputCodes.Enthalpy);
-                    double calcCalcPC = IAWPS.Region3.VT3.CalcVT3(1 / vCalc, t, OutputCodes.Enthalpy);
-                    double chordPC = (calcPC - h) / h;
-                    double vl2 = double.NaN;
-                    double chordCalcPC = (calcCalcPC - h) / h;
-                    double vu = double.NaN;
-                    double vu2 = double.NaN;
+                    double calculatedVolume2 = calculatedVolume1 + (v100 - calculatedVolume1) * 0.2;
+                    double hvl = IAWPS.Region3.VT3.CalcVT3(1 / calculatedVolume1, t, OutputCodes.Enthalpy);
+                    double hvu = IAWPS.Region3.VT3.CalcVT3(1 / calculatedVolume2, t, OutputCodes.Enthalpy);
+                    double dhvl = (hvl - h) / h;
+                    double dv = double.NaN;
+                    double dhvu = (hvu - h) / h;
+                    double calculatedVolume = double.NaN;
+                    double hCalc3 = double.NaN;
                     int counter = 0;
 
                     do
                     {
-                        vu = vCalc - chordCalcPC * (vCalc - vPC) / (chordCalcPC - chordPC);
+                        calculatedVolume = calculatedVolume2 - dhvu * (calculatedVolume2 - calculatedVolume1) / (dhvu - dhvl);
 
-                        if (vu < VT) { vu = VT; }
-                        if (vu > VPC) { vu = VPC; }
+                        if (calculatedVolume < v100) { calculatedVolume = v100; }
+                        if (calculatedVolume > vB23) { calculatedVolume = vB23; }
 
-                        vu2 = IAWPS.Region3.VT3.CalcVT3(1 / vu, t, OutputCodes.Enthalpy);
-                        vl2 = (vu2 - h) / h;
+                        hCalc3 = IAWPS.Region3.VT3.CalcVT3(1 / calculatedVolume, t, OutputCodes.Enthalpy);
+                        dv = (hCalc3 - h) / h;
 
-                        if (Math.Abs(vu2 - h) <= itError)
+                        if (Math.Abs(hCalc3 - h) <= itError)
                         {
-                            result = IAWPS.Region3.VT3.CalcVT3(1 / vu, t, outputCode);
+                            result = IAWPS.Region3.VT3.CalcVT3(1 / calculatedVolume, t, outputCode);
                             break;
                         }
 
-                        vPC = vCalc;
-                        vCalc = vu;
-                        chordPC = chordCalcPC;
-                        chordCalcPC = vl2;
+                        calculatedVolume1 = calculatedVolume2;
+                        calculatedVolume2 = calculatedVolume;
+                        dhvl = dhvu;
+                        dhvu = dv;
 
                         counter++;
                     } while (counter <= n);
@@ -478,7 +478,7 @@ namespace ZalneRio
 
             string region = BoundariesHelper.GetRegionPH(p, h);
             double t;
-            double tT;
+            double t2a;
             switch (region)
             {
                 case "1":
@@ -487,44 +487,44 @@ namespace ZalneRio
                         result = IAWPS.Region1.PT1.CalcPT1(p, t, outputCode);
                     break;
                 case "2a":
-                    tT = IAWPS.Region2.TPH2.CalcTPH2a(p, h);
-                    if ((BoundariesHelper.GetRegionPT(p, tT)) == "5")
-                        result = IAWPS.Region5.PT5.CalcPT5(p, tT, outputCode);
+                    t2a = IAWPS.Region2.TPH2.CalcTPH2a(p, h);
+                    if ((BoundariesHelper.GetRegionPT(p, t2a)) == "5")
+                        result = IAWPS.Region5.PT5.CalcPT5(p, t2a, outputCode);
                     else
-                        result = IAWPS.Region2.PT2.CalcPT2(p, tT, outputCode, false);
+                        result = IAWPS.Region2.PT2.CalcPT2(p, t2a, outputCode, false);
                     break;
                 case "2b":
-                    double t2 = IAWPS.Region2.TPH2.CalcTPH2b(p, h);
-                    if ((BoundariesHelper.GetRegionPT(p, t2)) == "5")
-                        result = IAWPS.Region5.PT5.CalcPT5(p, t2, outputCode);
+                    double t2b = IAWPS.Region2.TPH2.CalcTPH2b(p, h);
+                    if ((BoundariesHelper.GetRegionPT(p, t2b)) == "5")
+                        result = IAWPS.Region5.PT5.CalcPT5(p, t2b, outputCode);
                     else
-                        result = IAWPS.Region2.PT2.CalcPT2(p, t2, outputCode, false);
+                        result = IAWPS.Region2.PT2.CalcPT2(p, t2b, outputCode, false);
                     break;
                 case "2c":
-                    double t3 = IAWPS.Region2.TPH2.CalcTPH2c(p, h);
-                    result = IAWPS.Region2.PT2.CalcPT2(p, t3, outputCode, false);
+                    double t2c = IAWPS.Region2.TPH2.CalcTPH2c(p, h);
+                    result = IAWPS.Region2.PT2.CalcPT2(p, t2c, outputCode, false);
                     break;
                 case "3a":
-                    double v = IAWPS.Region3.VPH3.CalcVPH3a(p, h);
-                    double t4 = IAWPS.Region3.TPH3.CalcTPH3a(p, h);
-                    if (BoundariesHelper.GetRegionPT(p, t4).Contains("3"))
-                        result = IAWPS.Region3.VT3.CalcVT3(1 / v, t4, outputCode);
+                    double v3a = IAWPS.Region3.VPH3.CalcVPH3a(p, h);
+                    double t3a = IAWPS.Region3.TPH3.CalcTPH3a(p, h);
+                    if (BoundariesHelper.GetRegionPT(p, t3a).Contains("3"))
+                        result = IAWPS.Region3.VT3.CalcVT3(1 / v3a, t3a, outputCode);
                     break;
                 case "3b":
-                    double v2 = IAWPS.Region3.VPH3.CalcVPH3b(p, h);
-                    double t5 = IAWPS.Region3.TPH3.CalcTPH3b(p, h);
-                    if (BoundariesHelper.GetRegionPT(p, t5).Contains("3"))
-                        result = IAWPS.Region3.VT3.CalcVT3(1 / v2, t5, outputCode);
+                    double v3b = IAWPS.Region3.VPH3.CalcVPH3b(p, h);
+                    double t3b = IAWPS.Region3.TPH3.CalcTPH3b(p, h);
+                    if (BoundariesHelper.GetRegionPT(p, t3b).Contains("3"))
+                        result = IAWPS.Region3.VT3.CalcVT3(1 / v3b, t3b, outputCode);
                     break;
                 case "4":
-                    double calculatedPressure = IAWPS.Region4.TPSat.CalcTPSat(p);
+                    double tSat = IAWPS.Region4.TPSat.CalcTPSat(p);
                     bool b = p <= 10;
-                    double hf = IAWPS.Region1.PT1.CalcPT1(p, calculatedPressure, OutputCodes.Enthalpy);
-                    double hg = IAWPS.Region2.PT2.CalcPT2(p, calculatedPressure, OutputCodes.Enthalpy, b);
+                    double hf = IAWPS.Region1.PT1.CalcPT1(p, tSat, OutputCodes.Enthalpy);
+                    double hg = IAWPS.Region2.PT2.CalcPT2(p, tSat, OutputCodes.Enthalpy, b);
                     // Quality comes from the lever rule on enthalpy between the saturated-liquid
                     // and saturated-vapour values at p.
                     double x = (h - hf) / (hg - hf);
-                    result = IAWPS.Region4.PT4.CalcPT4(p, calculatedPressure, x, outputCode);
+                    result = IAWPS.Region4.PT4.CalcPT4(p, tSat, x, outputCode);
 
                     break;
             }
@@ -566,9 +566,9 @@ namespace ZalneRio
             {
                 case "1":
 
-                    const int dT = 20; // upper chord bound 20 MPa above the saturation pressure
+                    const int pOffset = 20; // upper chord bound 20 MPa above the saturation pressure
                     double calculatedpressure1 = IAWPS.Region4.PTSat.CalcPTSat(t);
-                    double calculatedpressure2 = calculatedpressure1 + dT;
+                    double calculatedpressure2 = calculatedpressure1 + pOffset;
                     double spl = IAWPS.Region1.PT1.CalcPT1(calculatedpressure1, t, OutputCodes.Entropy);
                     double spu = IAWPS.Region1.PT1.CalcPT1(calculatedpressure2, t, OutputCodes.Entropy);
                     // This relative residual divides by s, which can be zero or negative within
@@ -640,43 +640,43 @@ namespace ZalneRio
                     }
                     break;
                 case "3":
-                    double PR = B23.P23(t);
-                    string subregion = B3.GetRegion(PR, t);
-                    double VPC = IAWPS.Region3.VPT3.vp3az(PR, t, subregion);
+                    double pB23 = B23.P23(t);
+                    string subregion = B3.GetRegion(pB23, t);
+                    double vB23 = IAWPS.Region3.VPT3.vp3az(pB23, t, subregion);
                     itError = 0.001;
                     subregion = B3.GetRegion(100, t);
-                    double VT = IAWPS.Region3.VPT3.vp3az(100, t, subregion);
-                    double vPC = VPC;
-                    double vCalc = vPC + (VT - vPC) * 0.2;
-                    double calcPC = IAWPS.Region3.VT3.CalcVT3(1 / vPC, t, OutputCodes.Entropy);
-                    double calcCalcPC = IAWPS.Region3.VT3.CalcVT3(1 / vCalc, t, OutputCodes.Entropy);
-                    double chordPC = (calcPC - s) / s;
-                    double vl2 = double.NaN;
-                    double chordCalcPC = (calcCalcPC - s) / s;
-                    double vu = double.NaN;
-                    double vu2 = double.NaN;
+                    double v100 = IAWPS.Region3.VPT3.vp3az(100, t, subregion);
+                    double calculatedVolume1 = vB23;
+                    double calculatedVolume2 = calculatedVolume1 + (v100 - calculatedVolume1) * 0.2;
+                    double svl = IAWPS.Region3.VT3.CalcVT3(1 / calculatedVolume1, t, OutputCodes.Entropy);
+                    double svu = IAWPS.Region3.VT3.CalcVT3(1 / calculatedVolume2, t, OutputCodes.Entropy);
+                    double dsvl = (svl - s) / s;
+                    double dv = double.NaN;
+                    double dsvu = (svu - s) / s;
+                    double calculatedVolume = double.NaN;
+                    double sCalc3 = double.NaN;
                     int counter = 0;
 
                     do
                     {
-                        vu = vCalc - chordCalcPC * (vCalc - vPC) / (chordCalcPC - chordPC);
+                        calculatedVolume = calculatedVolume2 - dsvu * (calculatedVolume2 - calculatedVolume1) / (dsvu - dsvl);
 
-                        if (vu < VT) { vu = VT; }
-                        if (vu > VPC) { vu = VPC; }
+                        if (calculatedVolume < v100) { calculatedVolume = v100; }
+                        if (calculatedVolume > vB23) { calculatedVolume = vB23; }
 
-                        vu2 = IAWPS.Region3.VT3.CalcVT3(1 / vu, t, OutputCodes.Entropy);
-                        vl2 = (vu2 - s) / s;
+                        sCalc3 = IAWPS.Region3.VT3.CalcVT3(1 / calculatedVolume, t, OutputCodes.Entropy);
+                        dv = (sCalc3 - s) / s;
 
-                        if (Math.Abs(vu2 - s) <= itError)
+                        if (Math.Abs(sCalc3 - s) <= itError)
                         {
-                            result = IAWPS.Region3.VT3.CalcVT3(1 / vu, t, outputCode);
+                            result = IAWPS.Region3.VT3.CalcVT3(1 / calculatedVolume, t, outputCode);
                             break;
                         }
 
-                        vPC = vCalc;
-                        vCalc = vu;
-                        chordPC = chordCalcPC;
-                        chordCalcPC = vl2;
+                        calculatedVolume1 = calculatedVolume2;
+                        calculatedVolume2 = calculatedVolume;
+                        dsvl = dsvu;
+                        dsvu = dv;
 
                         counter++;
                     } while (counter <= n);
@@ -736,67 +736,67 @@ namespace ZalneRio
                     break;
 
                 case "2a":
-                    double p2 = IAWPS.Region2.PHS2.CalcPHS2a(h, s);
-                    double t2 = IAWPS.Region2.TPH2.CalcTPH2a(p2, h);
-                    string regionT2 = BoundariesHelper.GetRegionPT(p2, t2);
-                    if (regionT2 == "2")
-                        result = IAWPS.Region2.PT2.CalcPT2(p2, t2, outputCode, false);
-                    else if (regionT2 == "5")
-                        result = IAWPS.Region5.PT5.CalcPT5(p2, t2, outputCode);
+                    double p2a = IAWPS.Region2.PHS2.CalcPHS2a(h, s);
+                    double t2a = IAWPS.Region2.TPH2.CalcTPH2a(p2a, h);
+                    string region2a = BoundariesHelper.GetRegionPT(p2a, t2a);
+                    if (region2a == "2")
+                        result = IAWPS.Region2.PT2.CalcPT2(p2a, t2a, outputCode, false);
+                    else if (region2a == "5")
+                        result = IAWPS.Region5.PT5.CalcPT5(p2a, t2a, outputCode);
                     break;
 
                 case "2b":
-                    double p3 = IAWPS.Region2.PHS2.CalcPHS2b(h, s);
-                    double t3 = IAWPS.Region2.TPH2.CalcTPH2b(p3, h);
-                    string regionT3 = BoundariesHelper.GetRegionPT(p3, t3);
-                    if (regionT3 == "2")
-                        result = IAWPS.Region2.PT2.CalcPT2(p3, t3, outputCode, false);
-                    else if (regionT3 == "5")
-                        result = IAWPS.Region5.PT5.CalcPT5(p3, t3, outputCode);
+                    double p2b = IAWPS.Region2.PHS2.CalcPHS2b(h, s);
+                    double t2b = IAWPS.Region2.TPH2.CalcTPH2b(p2b, h);
+                    string region2b = BoundariesHelper.GetRegionPT(p2b, t2b);
+                    if (region2b == "2")
+                        result = IAWPS.Region2.PT2.CalcPT2(p2b, t2b, outputCode, false);
+                    else if (region2b == "5")
+                        result = IAWPS.Region5.PT5.CalcPT5(p2b, t2b, outputCode);
                     break;
 
                 case "2c":
-                    double p4 = IAWPS.Region2.PHS2.CalcPHS2c(h, s);
-                    double t4 = IAWPS.Region2.TPH2.CalcTPH2c(p4, h);
-                    if ((BoundariesHelper.GetRegionPT(p4, t4)) == "2")
-                        result = IAWPS.Region2.PT2.CalcPT2(p4, t4, outputCode, false);
+                    double p2c = IAWPS.Region2.PHS2.CalcPHS2c(h, s);
+                    double t2c = IAWPS.Region2.TPH2.CalcTPH2c(p2c, h);
+                    if ((BoundariesHelper.GetRegionPT(p2c, t2c)) == "2")
+                        result = IAWPS.Region2.PT2.CalcPT2(p2c, t2c, outputCode, false);
                     break;
                 case "3":
                 case "3a":
-                    double p5 = IAWPS.Region3.PHS3.CalcPHS3a(h, s);
-                    double t5 = IAWPS.Region3.TPH3.CalcTPH3a(p5, h);
-                    if (BoundariesHelper.GetRegionPT(p5, t5).Contains("3"))
+                    double p3a = IAWPS.Region3.PHS3.CalcPHS3a(h, s);
+                    double t3a = IAWPS.Region3.TPH3.CalcTPH3a(p3a, h);
+                    if (BoundariesHelper.GetRegionPT(p3a, t3a).Contains("3"))
                     {
-                        double v = IAWPS.Region3.VPH3.CalcVPH3a(p5, h);
-                        result = IAWPS.Region3.VT3.CalcVT3(1 / v, t5, outputCode);
+                        double v = IAWPS.Region3.VPH3.CalcVPH3a(p3a, h);
+                        result = IAWPS.Region3.VT3.CalcVT3(1 / v, t3a, outputCode);
                     }
                     break;
                 case "3b":
-                    double p6 = IAWPS.Region3.PHS3.CalcPHS3b(h, s);
-                    double t6 = IAWPS.Region3.TPH3.CalcTPH3b(p6, h);
-                    if (BoundariesHelper.GetRegionPT(p6, t6).Contains("3"))
+                    double p3b = IAWPS.Region3.PHS3.CalcPHS3b(h, s);
+                    double t3b = IAWPS.Region3.TPH3.CalcTPH3b(p3b, h);
+                    if (BoundariesHelper.GetRegionPT(p3b, t3b).Contains("3"))
                     {
-                        double v = IAWPS.Region3.VPH3.CalcVPH3b(p6, h);
-                        result = IAWPS.Region3.VT3.CalcVT3(1 / v, t6, outputCode);
+                        double v = IAWPS.Region3.VPH3.CalcVPH3b(p3b, h);
+                        result = IAWPS.Region3.VT3.CalcVT3(1 / v, t3b, outputCode);
                     }
                     break;
                 case "4":
                     // The saturation temperature is solved from h and s first; quality is then
                     // taken from enthalpy alone.
-                    double t7 = IAWPS.Region4.TSatHS.CalcTsatHS(h, s);
-                    double p7 = IAWPS.Region4.PTSat.CalcPTSat(t7);
+                    double tSat = IAWPS.Region4.TSatHS.CalcTsatHS(h, s);
+                    double pSat = IAWPS.Region4.PTSat.CalcPTSat(tSat);
                     // Below the triple-point pressure no two-phase state exists, so result stays
                     // NaN.
-                    if (p7 >= IAWPS.Constants.Pt)
+                    if (pSat >= IAWPS.Constants.Pt)
                     {
-                        double hf = IAWPS.Region1.PT1.CalcPT1(p7, t7, OutputCodes.Enthalpy);
-                        bool b = p7 <= 10;
-                        double hg = IAWPS.Region2.PT2.CalcPT2(p7, t7, OutputCodes.Enthalpy, b);
+                        double hf = IAWPS.Region1.PT1.CalcPT1(pSat, tSat, OutputCodes.Enthalpy);
+                        bool b = pSat <= 10;
+                        double hg = IAWPS.Region2.PT2.CalcPT2(pSat, tSat, OutputCodes.Enthalpy, b);
                         if (h >= hf && h <= hg)
                         {
                             double x = (h - hf) / (hg - hf);
 
-                            result = IAWPS.Region4.PT4.CalcPT4(p7, t7, x, outputCode);
+                            result = IAWPS.Region4.PT4.CalcPT4(pSat, tSat, x, outputCode);
                         }
                     }
                     break;
@@ -831,9 +831,9 @@ namespace ZalneRio
             {
                 case "1":
 
-                    const int dT = 20; // upper chord bound 20 MPa above the saturation pressure
+                    const int pOffset = 20; // upper chord bound 20 MPa above the saturation pressure
                     double calculatedpressure1 = IAWPS.Region4.PTSat.CalcPTSat(t);
-                    double calculatedpressure2 = calculatedpressure1 + dT;
+                    double calculatedpressure2 = calculatedpressure1 + pOffset;
                     double upl = IAWPS.Region1.PT1.CalcPT1(calculatedpressure1, t, OutputCodes.InternalEnergy);
                     double upu = IAWPS.Region1.PT1.CalcPT1(calculatedpressure2, t, OutputCodes.InternalEnergy);
                     double dupl = (upl - u) / u;
@@ -903,43 +903,43 @@ namespace ZalneRio
                     }
                     break;
                 case "3":
-                    double PR = B23.P23(t);
-                    string subregion = B3.GetRegion(PR, t);
-                    double VPC = IAWPS.Region3.VPT3.vp3az(PR, t, subregion);
+                    double pB23 = B23.P23(t);
+                    string subregion = B3.GetRegion(pB23, t);
+                    double vB23 = IAWPS.Region3.VPT3.vp3az(pB23, t, subregion);
                     itError = 0.001;
                     subregion = B3.GetRegion(100, t);
-                    double VT = IAWPS.Region3.VPT3.vp3az(100, t, subregion);
-                    double vPC = VPC;
-                    double vCalc = vPC + (VT - vPC) * 0.2;
-                    double calcPC = IAWPS.Region3.VT3.CalcVT3(1 / vPC, t, OutputCodes.InternalEnergy);
-                    double calcCalcPC = IAWPS.Region3.VT3.CalcVT3(1 / vCalc, t, OutputCodes.InternalEnergy);
-                    double chordPC = (calcPC - u) / u;
-                    double vl2 = double.NaN;
-                    double chordCalcPC = (calcCalcPC - u) / u;
-                    double vu = double.NaN;
-                    double vu2 = double.NaN;
+                    double v100 = IAWPS.Region3.VPT3.vp3az(100, t, subregion);
+                    double calculatedVolume1 = vB23;
+                    double calculatedVolume2 = calculatedVolume1 + (v100 - calculatedVolume1) * 0.2;
+                    double uvl = IAWPS.Region3.VT3.CalcVT3(1 / calculatedVolume1, t, OutputCodes.InternalEnergy);
+                    double uvu = IAWPS.Region3.VT3.CalcVT3(1 / calculatedVolume2, t, OutputCodes.InternalEnergy);
+                    double duvl = (uvl - u) / u;
+                    double dv = double.NaN;
+                    double duvu = (uvu - u) / u;
+                    double calculatedVolume = double.NaN;
+                    double uCalc3 = double.NaN;
                     int counter = 0;
 
                     do
                     {
-                        vu = vCalc - chordCalcPC * (vCalc - vPC) / (chordCalcPC - chordPC);
+                        calculatedVolume = calculatedVolume2 - duvu * (calculatedVolume2 - calculatedVolume1) / (duvu - duvl);
 
-                        if (vu < VT) { vu = VT; }
-                        if (vu > VPC) { vu = VPC; }
+                        if (calculatedVolume < v100) { calculatedVolume = v100; }
+                        if (calculatedVolume > vB23) { calculatedVolume = vB23; }
 
-                        vu2 = IAWPS.Region3.VT3.CalcVT3(1 / vu, t, OutputCodes.InternalEnergy);
-                        vl2 = (vu2 - u) / u;
+                        uCalc3 = IAWPS.Region3.VT3.CalcVT3(1 / calculatedVolume, t, OutputCodes.InternalEnergy);
+                        dv = (uCalc3 - u) / u;
 
-                        if (Math.Abs(vu2 - u) <= itError)
+                        if (Math.Abs(uCalc3 - u) <= itError)
                         {
-                            result = IAWPS.Region3.VT3.CalcVT3(1 / vu, t, outputCode);
+                            result = IAWPS.Region3.VT3.CalcVT3(1 / calculatedVolume, t, outputCode);
                             break;
                         }
 
-                        vPC = vCalc;
-                        vCalc = vu;
-                        chordPC = chordCalcPC;
-                        chordCalcPC = vl2;
+                        calculatedVolume1 = calculatedVolume2;
+                        calculatedVolume2 = calculatedVolume;
+                        duvl = duvu;
+                        duvu = dv;
 
                         counter++;
                     } while (counter <= n);
@@ -987,9 +987,9 @@ namespace ZalneRio
             {
                 case "1":
 
-                    const int dT = 20; // upper chord bound 20 MPa above the saturation pressure
+                    const int pOffset = 20; // upper chord bound 20 MPa above the saturation pressure
                     double calculatedpressure1 = IAWPS.Region4.PTSat.CalcPTSat(t);
-                    double calculatedpressure2 = calculatedpressure1 + dT;
+                    double calculatedpressure2 = calculatedpressure1 + pOffset;
                     double vpl = IAWPS.Region1.PT1.CalcPT1(calculatedpressure1, t, OutputCodes.SpecificVolume);
                     double vpu = IAWPS.Region1.PT1.CalcPT1(calculatedpressure2, t, OutputCodes.SpecificVolume);
                     double dvpl = (vpl - v) / v;
@@ -1367,37 +1367,37 @@ namespace ZalneRio
                     double tB23 = B23.T23(p);
                     double calculatedTemperature8 = 623.15;
                     double calculatedTemperature9 = tB23;
-                    double vmin = IAWPS.Region3.VT3.CalcVT3(1 / v, calculatedTemperature8, OutputCodes.Pressure);
-                    double vmax = IAWPS.Region3.VT3.CalcVT3(1 / v, calculatedTemperature9, OutputCodes.Pressure);
+                    double ptl = IAWPS.Region3.VT3.CalcVT3(1 / v, calculatedTemperature8, OutputCodes.Pressure);
+                    double ptu = IAWPS.Region3.VT3.CalcVT3(1 / v, calculatedTemperature9, OutputCodes.Pressure);
                     // The secant here solves for temperature at fixed volume so that the region 3
                     // pressure matches the input pressure; the residual is relative to p, and the
                     // bracket runs from 623.15 K up to the boundary temperature tB23.
-                    double dvmin = (vmin - p) / p;
-                    double dvmax = (vmax - p) / p;
-                    double vCalc3 = double.NaN;
+                    double dptl = (ptl - p) / p;
+                    double dptu = (ptu - p) / p;
+                    double pCalc = double.NaN;
                     int count1 = 0;
                     do
                     {
                         // Each guess is clamped to the span [623.15 K, tB23], so the search never
                         // leaves the temperature range of region 3 at this pressure.
-                        double calculatedTemperature10 = calculatedTemperature9 - dvmax * (calculatedTemperature9 - calculatedTemperature8) / (dvmax - dvmin);
+                        double calculatedTemperature10 = calculatedTemperature9 - dptu * (calculatedTemperature9 - calculatedTemperature8) / (dptu - dptl);
                         if (calculatedTemperature10 < 623.15) { calculatedTemperature10 = 623.15; }
                         if (calculatedTemperature10 > tB23) { calculatedTemperature10 = tB23; }
 
-                        vCalc3 = IAWPS.Region3.VT3.CalcVT3(1 / v, calculatedTemperature10, OutputCodes.Pressure);
-                        double dv = (vCalc3 - p) / p;
+                        pCalc = IAWPS.Region3.VT3.CalcVT3(1 / v, calculatedTemperature10, OutputCodes.Pressure);
+                        double dt = (pCalc - p) / p;
 
                         // The tolerance is absolute in MPa, 0.00001 here; if it is not met within
                         // the iteration budget, result stays NaN.
-                        if (Math.Abs(vCalc3 - p) <= itError)
+                        if (Math.Abs(pCalc - p) <= itError)
                         {
                             result = IAWPS.Region3.VT3.CalcVT3(1 / v, calculatedTemperature10, outputCode);
                     break;
                 }
                 calculatedTemperature8 = calculatedTemperature9;
                 calculatedTemperature9 = calculatedTemperature10;
-                dvmin = dvmax;
-                dvmax = dv;
+                dptl = dptu;
+                dptu = dt;
 
                         count1++;
                     } while (count1 <= n);
@@ -1685,11 +1685,11 @@ namespace ZalneRio
             string region = "";
             double u = UMSConverter.InternalEnergyForInput(internalEnergy, umSystem);
             double p = UMSConverter.PressureForInput(pressure, umSystem);
-            double tT = IAWPS.Region4.TPSat.CalcTPSat(p);
+            double tSat = IAWPS.Region4.TPSat.CalcTPSat(p);
             bool b = p <= 10;
-            double utT = IAWPS.Region1.PT1.CalcPT1(p, tT, OutputCodes.InternalEnergy);
-            double ugT = IAWPS.Region2.PT2.CalcPT2(p, tT, OutputCodes.InternalEnergy, b);
-            if (u >= utT && u <= ugT && p <= IAWPS.Constants.Pc)
+            double ufT = IAWPS.Region1.PT1.CalcPT1(p, tSat, OutputCodes.InternalEnergy);
+            double ugT = IAWPS.Region2.PT2.CalcPT2(p, tSat, OutputCodes.InternalEnergy, b);
+            if (u >= ufT && u <= ugT && p <= IAWPS.Constants.Pc)
             {
                 region = "4";
                 return region;
@@ -1701,7 +1701,7 @@ namespace ZalneRio
                 // bound region 3.
                 if (p < IAWPS.Region4.PTSat.CalcPTSat(623.15))
                 {
-                    if (u < utT)
+                    if (u < ufT)
                     {
                         region = "1";
                     }
@@ -1738,10 +1738,10 @@ namespace ZalneRio
             string region = "";
             double v = UMSConverter.VolumeForInput(specificVolume, umSystem);
             double p = UMSConverter.PressureForInput( pressure, umSystem);
-            double pT = IAWPS.Region4.TPSat.CalcTPSat(p);
+            double tSat = IAWPS.Region4.TPSat.CalcTPSat(p);
             bool b = p <= 10;
-            double vfT = IAWPS.Region1.PT1.CalcPT1(p, pT, OutputCodes.SpecificVolume);
-            double vgT = IAWPS.Region2.PT2.CalcPT2(p, pT, OutputCodes.SpecificVolume, b);
+            double vfT = IAWPS.Region1.PT1.CalcPT1(p, tSat, OutputCodes.SpecificVolume);
+            double vgT = IAWPS.Region2.PT2.CalcPT2(p, tSat, OutputCodes.SpecificVolume, b);
             if (v >= vfT && v <= vgT && p <= IAWPS.Constants.Pc)
             {
                 region = "4";
@@ -1762,9 +1762,8 @@ namespace ZalneRio
                 }
                 else
                 {
-                    // Despite its name, this holds the B23 temperature at p, not a pressure.
-                    double pB23 = B23.T23(p);
-                    double vgB23 = IAWPS.Region2.PT2.CalcPT2(p, pB23, OutputCodes.SpecificVolume, false);
+                    double tB23 = B23.T23(p);
+                    double vgB23 = IAWPS.Region2.PT2.CalcPT2(p, tB23, OutputCodes.SpecificVolume, false);
                     double v623 = IAWPS.Region1.PT1.CalcPT1(p, 623.15, OutputCodes.SpecificVolume);
                     if (v > vgB23)
                     {
