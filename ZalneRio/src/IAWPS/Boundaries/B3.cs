@@ -65,8 +65,7 @@ namespace ZalneRio.IAWPS.Boundaries
 
             // Straight line through the critical point: at p = Pc it returns Tc, and the slope is
             // 3.727888004 K per MPa.
-            Double v_sd = (3.727888004 * (p - Constants.Pc) + Constants.Tc);
-            return v_sd;
+            return 3.727888004 * (p - Constants.Pc) + Constants.Tc;
 
 
         }

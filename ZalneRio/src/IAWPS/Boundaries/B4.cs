@@ -47,16 +47,16 @@ namespace ZalneRio.IAWPS.Boundaries
             Double s3 = s / s1 + 0.36600000000000e-4;
             int[] idx1 = new int[] { 0, 0, 1, 1, 2, 2, 3, 3, 4, 4, 4, 5, 5, 7, 8, 12, 12, 14, 14, 16, 20, 20, 22, 24, 28, 32, 32 };
             int[] idx2 = new int[] { 14, 36, 3, 16, 0, 5, 4, 36, 4, 16, 24, 18, 24, 1, 4, 2, 4, 1, 22, 10, 12, 28, 8, 3, 0, 6, 8 };
-            double p = 0;
+            double h = 0;
             for (int i = 0; i < idx1.Length; ++i)
             {
                 // idx1 and idx2 are exponents of s2 and s3; a zero exponent turns that factor into
                 // 1, even when the base is zero.
-                p += c[i] * Math.Pow(s2, idx1[i]) * Math.Pow(s3, idx2[i]);
+                h += c[i] * Math.Pow(s2, idx1[i]) * Math.Pow(s3, idx2[i]);
             }
             // The sum is a dimensionless enthalpy; multiplying by 1700 gives kJ/kg.
-            p = p * 1700;
-            return p;
+            h = h * 1700;
+            return h;
         }
 
         /// <summary>
@@ -106,16 +106,16 @@ namespace ZalneRio.IAWPS.Boundaries
             Double s3 = s / 9.2 - 0.52400000000000;
             int[] idx1 = new int[] { 1, 1, 2, 2, 4, 4, 7, 8, 8, 10, 12, 12, 18, 20, 24, 28, 28, 28, 28, 28, 32, 32, 32, 32, 32, 36, 36, 36, 36, 36 };
             int[] idx2 = new int[] { 8, 24, 4, 32, 1, 2, 7, 5, 12, 1, 0, 7, 10, 12, 32, 8, 12, 20, 22, 24, 2, 7, 12, 14, 24, 10, 12, 20, 22, 28 };
-            double p = 0;
+            double h = 0;
             for (int i = 0; i < idx1.Length; ++i)
             {
                 // High exponents (up to 36) mean that s values outside the intended range can
                 // overflow to infinity.
-                p += c[i] * Math.Pow(s2, idx1[i]) * Math.Pow(s3, idx2[i]);
+                h += c[i] * Math.Pow(s2, idx1[i]) * Math.Pow(s3, idx2[i]);
             }
             // exp of the dimensionless sum, times 2800, gives kJ/kg.
-            p = 2800 * Math.Exp(p);
-            return p;
+            h = 2800 * Math.Exp(h);
+            return h;
         }
     }
 }

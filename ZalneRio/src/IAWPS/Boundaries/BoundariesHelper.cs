@@ -89,7 +89,7 @@ namespace ZalneRio.IAWPS.Boundaries
         {
             // This flag is passed on to the region 2 enthalpy and entropy calls and is true only
             // up to 10 MPa.
-            bool ptOrTph = p <= 10; 
+            bool metastable = p <= 10; 
             string regionNumber = "";
 
             // The lower enthalpy limit is slightly below zero so that the coldest valid liquid
@@ -109,7 +109,7 @@ namespace ZalneRio.IAWPS.Boundaries
                 // band; h between them means region 4.
                 double tSat = TPSat.CalcTPSat(p);
                 double hl1 = PT1.CalcPT1(p, tSat, OutputCodes.Enthalpy);
-                double hv2 = PT2.CalcPT2(p, tSat, OutputCodes.Enthalpy, ptOrTph);
+                double hv2 = PT2.CalcPT2(p, tSat, OutputCodes.Enthalpy, metastable);
 
                 if (h <= hl1)
                 {
@@ -147,7 +147,7 @@ namespace ZalneRio.IAWPS.Boundaries
                 // and region 2 begins at the B23 temperature for this pressure.
                 double t23 = B23.T23(p);
                 double hl13 = PT1.CalcPT1(p, 623.15, OutputCodes.Enthalpy);
-                double hv23 = PT2.CalcPT2(p, t23, OutputCodes.Enthalpy, ptOrTph);
+                double hv23 = PT2.CalcPT2(p, t23, OutputCodes.Enthalpy, metastable);
 
                 if (h <= hl13)
                 {
@@ -192,7 +192,7 @@ namespace ZalneRio.IAWPS.Boundaries
         /// <returns>Region number. 1, 2a, 2b, 2c, 3a, 3b or 4</returns>
         public static string GetRegionPS(double p, double s)
         {
-            bool ptOrTph = p <= 10;
+            bool metastable = p <= 10;
             string regionNumber = "";
 
             // The entropy limits mirror the enthalpy limits of the p-h lookup, including a small
@@ -208,7 +208,7 @@ namespace ZalneRio.IAWPS.Boundaries
             {
                 double tSat = TPSat.CalcTPSat(p);
                 double sl1 = PT1.CalcPT1(p, tSat, OutputCodes.Entropy);
-                double sv2 = PT2.CalcPT2(p, tSat, OutputCodes.Entropy,ptOrTph);
+                double sv2 = PT2.CalcPT2(p, tSat, OutputCodes.Entropy,metastable);
 
                 if (s <= sl1)
                 {
@@ -239,7 +239,7 @@ namespace ZalneRio.IAWPS.Boundaries
             {
                 double t23 = B23.T23(p);
                 double sl13 = PT1.CalcPT1(p, 623.15, OutputCodes.Entropy);
-                double sv23 = PT2.CalcPT2(p, t23, OutputCodes.Entropy, ptOrTph);
+                double sv23 = PT2.CalcPT2(p, t23, OutputCodes.Entropy, metastable);
 
                 if (s <= sl13)
                 {
@@ -391,12 +391,12 @@ namespace ZalneRio.IAWPS.Boundaries
                 // pressure, which is compared with the region 2c pressure at the same h and s to
                 // split 3b from 2c.
                 double tb23 = B23.T23hs(h, s);
-                double s3b2c = PHS2.CalcPHS2c(h, s);
+                double p2c = PHS2.CalcPHS2c(h, s);
                 double pb23 = B23.P23(tb23);
                 double hv23 = B23.HV2c3b(s);
                 if (h >= hv23)
                 {
-                    if (s3b2c >= pb23)
+                    if (p2c >= pb23)
                     {
                         regionNumber = "3b";
                     }

@@ -48,7 +48,7 @@ namespace ZalneRio.IAWPS.Region2
                           0, 1, 2, 3, 7, 20, 0, 1, 2, 3, 7, 9, 11, 18, 44, 0, 2, 7, 36, 38, 40, 42,
                           44, 24, 44, 12, 32, 44, 32, 36, 42, 34, 44, 28
                        };
-         double h2a = 0;
+         double t = 0;
          // Shifted enthalpy: h = 3000 gives 3000/2000 - 2.1 = -0.6.
          double teta = h / HRed - 2.1;
          // The bound 34 must equal the length of ni, ii and ji; a shorter table throws
@@ -58,9 +58,9 @@ namespace ZalneRio.IAWPS.Region2
             // Pressure enters with its own exponent and the shifted enthalpy with its own;
             // Math.Pow(0, 0) is 1, so zero-exponent terms stay constants even when p or teta is
             // zero.
-            h2a += ni[i] * Math.Pow(p, ii[i]) * Math.Pow(teta, ji[i]);
+            t += ni[i] * Math.Pow(p, ii[i]) * Math.Pow(teta, ji[i]);
          }
-         return h2a;
+         return t;
       }
       /// <summary>
       /// Calculates the temperature in region 2b from pressure and enthalpy values.
@@ -92,7 +92,7 @@ namespace ZalneRio.IAWPS.Region2
                           0, 1, 2, 12, 18, 24, 28, 40, 0, 2, 6, 12, 18, 24, 28, 40, 2, 8, 18, 40, 1,
                           2, 12, 24, 2, 12, 18, 24, 28, 40, 18, 24, 40, 28, 2, 28, 1, 40
                        };
-         double h2a = 0;
+         double t = 0;
          // Region 2b uses its own enthalpy shift of 2.6, so h = 3000 gives -1.1.
          double teta = h / HRed - 2.6;
          // Pressure is shifted by 2 before raising, so p = 5 gives x = 3.
@@ -100,9 +100,9 @@ namespace ZalneRio.IAWPS.Region2
          // The bound 38 must match the length of the three 2b tables.
          for (int i = 0; i < 38; i++)
          {
-            h2a += ni[i] * Math.Pow(x, ii[i]) * Math.Pow(teta, ji[i]);
+            t += ni[i] * Math.Pow(x, ii[i]) * Math.Pow(teta, ji[i]);
          }
-         return h2a;
+         return t;
       }
       /// <summary>
       /// Calculates the temperature in region 2c from pressure and enthalpy values.
@@ -130,7 +130,7 @@ namespace ZalneRio.IAWPS.Region2
          double[] ji = {
                           0, 4, 0, 2, 0, 2, 0, 1, 0, 2, 0, 1, 4, 8, 4, 0, 1, 4, 10, 12, 16, 20, 22
                        };
-         double h2c = 0;
+         double t = 0;
          // Region 2c shifts enthalpy by 1.8, so h = 2500 gives 2500/2000 - 1.8 = -0.55.
          double teta = h / HRed - 1.8;
          // Pressure is shifted by +25, so p = 30 gives x = 55; x stays positive for any positive
@@ -139,9 +139,9 @@ namespace ZalneRio.IAWPS.Region2
          // The bound 23 must match the length of the three 2c tables.
          for (int i = 0; i < 23; i++)
          {
-            h2c += ni[i] * Math.Pow(x, ii[i]) * Math.Pow(teta, ji[i]);
+            t += ni[i] * Math.Pow(x, ii[i]) * Math.Pow(teta, ji[i]);
          }
-         return h2c;
+         return t;
       }
       #endregion
    }
