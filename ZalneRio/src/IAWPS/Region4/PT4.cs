@@ -25,7 +25,7 @@ namespace ZalneRio.IAWPS.Region4
 			// pSatL10 is passed to the region 2 call for the vapour side inside the two-phase
 			// branch; the pure-vapour branch above passes true regardless of pressure.
 			bool pSatL10 = pSat <= 10.0;
-			double hd, hb, sd, sb, vb, vd, sVolL, sVolV, hL, hV, sL, sV, dL, dV, thConL, thConV, viscoL, viscoV;
+			double vb, vd, sVolL, sVolV, hL, hV, uL, uV, sL, sV, cpL, cpV, cvL, cvV, dL, dV, thConL, thConV, viscoL, viscoV, fL, fV, gL, gV, zL, zV, cp, k, mu;
 			#endregion
 			// Quality is compared to 0 and 1 within Double.Epsilon, so only exact end values take
 			// the pure-phase routes; any value between uses the mixture rules below.
@@ -77,19 +77,19 @@ namespace ZalneRio.IAWPS.Region4
 						answer = vb * dL + vd * dV;
 						break;
 					case OutputCodes.InternalEnergy: //Internal Energy
-						hL = PT1.CalcPT1(pSat, tSat, OutputCodes.InternalEnergy);
-						hV = PT2.CalcPT2(pSat, tSat, OutputCodes.InternalEnergy, pSatL10);
-						answer = quality * (hV - hL) + hL;
+						uL = PT1.CalcPT1(pSat, tSat, OutputCodes.InternalEnergy);
+						uV = PT2.CalcPT2(pSat, tSat, OutputCodes.InternalEnergy, pSatL10);
+						answer = quality * (uV - uL) + uL;
 						break;
 					case OutputCodes.IsobaricHeatCapacity: //Isobaric heat capacity
-						sL = PT1.CalcPT1(pSat, tSat, OutputCodes.IsobaricHeatCapacity);
-						sV = PT2.CalcPT2(pSat, tSat, OutputCodes.IsobaricHeatCapacity, pSatL10);
-						answer = quality * (sV - sL) + sL;
+						cpL = PT1.CalcPT1(pSat, tSat, OutputCodes.IsobaricHeatCapacity);
+						cpV = PT2.CalcPT2(pSat, tSat, OutputCodes.IsobaricHeatCapacity, pSatL10);
+						answer = quality * (cpV - cpL) + cpL;
 						break;
 					case OutputCodes.IsochoricHeatCapacity: //Isochoric heat capacity
-						sL = PT1.CalcPT1(pSat, tSat, OutputCodes.IsochoricHeatCapacity);
-						sV = PT2.CalcPT2(pSat, tSat, OutputCodes.IsochoricHeatCapacity, pSatL10);
-						answer = quality * (sV - sL) + sL;
+						cvL = PT1.CalcPT1(pSat, tSat, OutputCodes.IsochoricHeatCapacity);
+						cvV = PT2.CalcPT2(pSat, tSat, OutputCodes.IsochoricHeatCapacity, pSatL10);
+						answer = quality * (cvV - cvL) + cvL;
 						break;
 					case OutputCodes.SpecificVolume: //Specific volume
 						sVolL = PT1.CalcPT1(pSat, tSat, OutputCodes.SpecificVolume);
@@ -131,20 +131,20 @@ namespace ZalneRio.IAWPS.Region4
 						answer = double.NaN;
 						break;
 					case OutputCodes.HelmholtzFreeEnergy: //Helmholtz free energy
-						hd = PT1.CalcPT1(pSat, tSat, OutputCodes.HelmholtzFreeEnergy);
-						hb = PT2.CalcPT2(pSat, tSat, OutputCodes.HelmholtzFreeEnergy, pSatL10);
+						fL = PT1.CalcPT1(pSat, tSat, OutputCodes.HelmholtzFreeEnergy);
+						fV = PT2.CalcPT2(pSat, tSat, OutputCodes.HelmholtzFreeEnergy, pSatL10);
 						answer =
-						   quality * (hb - hd) + hd;
+						   quality * (fV - fL) + fL;
 						break;
 					case OutputCodes.GibbsFreeEnergy: //Gibbs free energy
-						sd = PT1.CalcPT1(pSat, tSat, OutputCodes.GibbsFreeEnergy);
-						sb = PT2.CalcPT2(pSat, tSat, OutputCodes.GibbsFreeEnergy, pSatL10);
-						answer = quality * (sb - sd) + sd;
+						gL = PT1.CalcPT1(pSat, tSat, OutputCodes.GibbsFreeEnergy);
+						gV = PT2.CalcPT2(pSat, tSat, OutputCodes.GibbsFreeEnergy, pSatL10);
+						answer = quality * (gV - gL) + gL;
 						break;
 					case OutputCodes.CompressibilityFactor: //Compressibility factor
-						hd = PT1.CalcPT1(pSat, tSat, OutputCodes.CompressibilityFactor);
-						hb = PT2.CalcPT2(pSat, tSat, OutputCodes.CompressibilityFactor, pSatL10);
-						answer = quality * (hb - hd) + hd;
+						zL = PT1.CalcPT1(pSat, tSat, OutputCodes.CompressibilityFactor);
+						zV = PT2.CalcPT2(pSat, tSat, OutputCodes.CompressibilityFactor, pSatL10);
+						answer = quality * (zV - zL) + zL;
 						break;
 					case OutputCodes.IsothermalCompressibility: //Isothermal compressibility
 						answer = double.NaN; 
@@ -161,12 +161,12 @@ namespace ZalneRio.IAWPS.Region4
 					case OutputCodes.PrandtlNumber: //Prandt number         
 						// The Prandtl number reuses the mixture results computed by this same
 						// method, so it changes if any of those three rules changes.
-						hL = CalcPT4(pSat, tSat, quality, OutputCodes.IsobaricHeatCapacity);
-						thConL = CalcPT4(pSat, tSat, quality, OutputCodes.ThermalConductivity);
-						viscoL = CalcPT4(pSat, tSat, quality, OutputCodes.Viscosity);
+						cp = CalcPT4(pSat, tSat, quality, OutputCodes.IsobaricHeatCapacity);
+						k = CalcPT4(pSat, tSat, quality, OutputCodes.ThermalConductivity);
+						mu = CalcPT4(pSat, tSat, quality, OutputCodes.Viscosity);
 						// The factor 1000 converts heat capacity from kJ to J so the result is
 						// dimensionless.
-						answer = (hL * viscoL) / (thConL * 1000);
+						answer = (cp * mu) / (k * 1000);
 						break;
 					case OutputCodes.StaticDielectricConstant: //Static dielectric constant  
 						answer = double.NaN;
