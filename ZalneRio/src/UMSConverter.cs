@@ -7,9 +7,9 @@ namespace ZalneRio
 		/// </summary>
 		public static double PressureForInput(double val, int umSystem)
 		{
-			// Non-SI input is divided by mol before scaling, so it is converted through the SI
+			// Non-SI input is divided by psiPerKPa before scaling, so it is converted through the SI
 			// unit.
-			double mol = 0.145037737730209;
+			double psiPerKPa = 0.145037737730209;
 			double k = 1000;
 
 			// Division by 1000 changes the scale of the SI input; output reverses it with
@@ -17,7 +17,7 @@ namespace ZalneRio
 			if (umSystem == (int)UnitsMeasurementSystems.SI)
 				return val/k;
 			else
-				return val/mol/k;
+				return val/psiPerKPa/k;
 		}
 
 		/// <summary>
@@ -93,13 +93,13 @@ namespace ZalneRio
 		/// </summary>
 		public static double PressureForOutput(double val, int umSystem)
 		{
-			double mol = 0.145037737730209;
+			double psiPerKPa = 0.145037737730209;
 			double k = 1000;
 
 			if (umSystem == (int)UnitsMeasurementSystems.SI)
 				return val*k;
 			else
-				return val*mol*k;
+				return val*psiPerKPa*k;
 		}
 
 		/// <summary>
@@ -266,13 +266,13 @@ namespace ZalneRio
 		public static double IsothermalCompresssibilityFactorForOutput(double val, int umSystem)
 		{
 			double Ki = 6.89475729316836;
-			double k1 = 1000;
+			double k = 1000;
 
 			// Both systems divide by 1000; the non-SI branch also applies Ki.
 			if (umSystem == (int)UnitsMeasurementSystems.SI)
-				return val/k1;
+				return val/k;
 			else
-				return val*Ki/k1;
+				return val*Ki/k;
 		}
 
 		/// <summary>
@@ -281,11 +281,11 @@ namespace ZalneRio
 		public static double JouleThompsonCoeffForOutput(double val, int umSystem)
 		{
 			double VJ = 12.410563127703;
-			double k2 = 1000;
+			double k = 1000;
 			if (umSystem == (int)UnitsMeasurementSystems.SI)
-				return val/k2;
+				return val/k;
 			else
-				return val*VJ/k2;
+				return val*VJ/k;
 		}
 
 		/// <summary>
@@ -294,12 +294,12 @@ namespace ZalneRio
 		public static double IsothermalJoulThompsonCoeffForOutput(double val, int umSystem)
 		{
 			double Vjt = 2.96619652030447;
-			double k3 = 1000;
+			double k = 1000;
 
 			if (umSystem == (int)UnitsMeasurementSystems.SI)
-				return val/k3;
+				return val/k;
 			else
-				return val*Vjt/k3;
+				return val*Vjt/k;
 		}
 
 		/// <summary>
@@ -335,12 +335,12 @@ namespace ZalneRio
 		{
 			// bo is 1, so both branches give the same result.
 			double bo = 1;
-			double k4 = 1000;
+			double k = 1000;
 
 			if (umSystem == (int)UnitsMeasurementSystems.SI)
-				return val/k4;
+				return val/k;
 			else
-				return val*bo/k4;
+				return val*bo/k;
 		}
 
 		/// <summary>
@@ -349,13 +349,13 @@ namespace ZalneRio
 		public static double PressureTo(double val, int umSystem)
 		{
 			// Unlike PressureForInput, this does not apply k; SI here means the target is SI, so a
-			// non-SI value is divided by mol.
-			double mol = 0.145037737730209;
+			// non-SI value is divided by psiPerKPa.
+			double psiPerKPa = 0.145037737730209;
 
 			if (umSystem == (int)UnitsMeasurementSystems.SI)
-				return val/mol;
+				return val/psiPerKPa;
 			else
-				return val*mol;
+				return val*psiPerKPa;
 		}
 
 		/// <summary>
