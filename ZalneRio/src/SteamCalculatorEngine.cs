@@ -42,8 +42,8 @@ namespace ZalneRio
 
             // Inputs asked back as outputs are returned unconverted, in the caller's own units,
             // after the range check.
-            if (outputCode == OutputCodes.Pressure) { result = pressure; return result; }
-            if (outputCode == OutputCodes.Temperature) { result = temperature; return result; }
+            if (outputCode == OutputCodes.Pressure) { return pressure; }
+            if (outputCode == OutputCodes.Temperature) { return temperature; }
 
             // The region is found from converted SI values: pressure in MPa, temperature in K.
             string region = BoundariesHelper.GetRegionPT(p, t);
@@ -115,8 +115,8 @@ namespace ZalneRio
 
             // Here the echo happens before validation, so out-of-range inputs are still echoed
             // back without an exception.
-            if (outputCode == OutputCodes.Quality) { result = quality; return result; }
-            if (outputCode == OutputCodes.Temperature) { result = temperature; return result; }
+            if (outputCode == OutputCodes.Quality) { return quality; }
+            if (outputCode == OutputCodes.Temperature) { return temperature; }
 
             double T = UMSConverter.TemperatureForInput(temperature, umSystem);
             // The saturation pressure is computed before the range check. It is used only after
@@ -150,8 +150,8 @@ namespace ZalneRio
             if (umSystem != 0 && umSystem != 1)
             { throw new ArgumentOutOfRangeException("outputCode", "Valid values: 0=Metric, 1=English"); }
 
-            if (outputCode == OutputCodes.Pressure) { result = pressure; return result; }
-            if (outputCode == OutputCodes.Quality) { result = quality; return result; }
+            if (outputCode == OutputCodes.Pressure) { return pressure; }
+            if (outputCode == OutputCodes.Quality) { return quality; }
 
             double p = UMSConverter.PressureForInput(pressure, umSystem);
             double T = IAWPS.Region4.TPSat.CalcTPSat(p);
@@ -182,8 +182,8 @@ namespace ZalneRio
             if (umSystem != 0 && umSystem != 1)
             { throw new ArgumentOutOfRangeException("outputCode", "Valid values: 0=Metric, 1=English"); }
 
-            if (outputCode == OutputCodes.Pressure) { result = pressure; return result; }
-            if (outputCode == OutputCodes.Entropy) { result = entropy; return result; }
+            if (outputCode == OutputCodes.Pressure) { return pressure; }
+            if (outputCode == OutputCodes.Entropy) { return entropy; }
 
             double s = UMSConverter.EntropyForInput(entropy, umSystem);
             double p = UMSConverter.PressureForInput(pressure, umSystem);
@@ -273,8 +273,8 @@ namespace ZalneRio
             if (umSystem != 0 && umSystem != 1)
             { throw new ArgumentOutOfRangeException("outputCode", "Valid values: 0=Metric, 1=English"); }
 
-            if (outputCode == OutputCodes.Enthalpy) { result = enthalpy; return result; }
-            if (outputCode == OutputCodes.Temperature) { result = temperature; return result; }
+            if (outputCode == OutputCodes.Enthalpy) { return enthalpy; }
+            if (outputCode == OutputCodes.Temperature) { return temperature; }
 
             double h = UMSConverter.EnthalpyForInput(enthalpy, umSystem);
             double t = UMSConverter.TemperatureForInput(temperature, umSystem);
@@ -462,8 +462,8 @@ namespace ZalneRio
             if (umSystem != 0 && umSystem != 1)
             { throw new ArgumentOutOfRangeException("outputCode", "Valid values: 0=Metric, 1=English"); }
 
-            if (outputCode == OutputCodes.Pressure) { result = pressure; return result; }
-            if (outputCode == OutputCodes.Enthalpy) { result = enthalpy; return result; }
+            if (outputCode == OutputCodes.Pressure) { return pressure; }
+            if (outputCode == OutputCodes.Enthalpy) { return enthalpy; }
 
             double h = UMSConverter.EnthalpyForInput(enthalpy, umSystem);
             double p = UMSConverter.PressureForInput(pressure, umSystem);
@@ -547,8 +547,8 @@ namespace ZalneRio
             if (umSystem != 0 && umSystem != 1)
             { throw new ArgumentOutOfRangeException("outputCode", "Valid values: 0=Metric, 1=English"); }
 
-            if (outputCode == OutputCodes.Entropy) { result = entropy; return result; }
-            if (outputCode == OutputCodes.Temperature) { result = temperature; return result; }
+            if (outputCode == OutputCodes.Entropy) { return entropy; }
+            if (outputCode == OutputCodes.Temperature) { return temperature; }
 
             double s = UMSConverter.EntropyForInput(entropy, umSystem);
             double t = UMSConverter.TemperatureForInput(temperature, umSystem);
@@ -711,8 +711,8 @@ namespace ZalneRio
             if (umSystem != 0 && umSystem != 1)
             { throw new ArgumentOutOfRangeException("outputCode", "Valid values: 0=Metric, 1=English"); }
 
-            if (outputCode == OutputCodes.Enthalpy) { result = enthalpy; return result; }
-            if (outputCode == OutputCodes.Entropy) { result = entropy; return result; }
+            if (outputCode == OutputCodes.Enthalpy) { return enthalpy; }
+            if (outputCode == OutputCodes.Entropy) { return entropy; }
 
             double s = UMSConverter.EntropyForInput(entropy, umSystem);
             double h = UMSConverter.EnthalpyForInput(enthalpy, umSystem);
@@ -812,8 +812,8 @@ namespace ZalneRio
             if (umSystem != 0 && umSystem != 1)
             { throw new ArgumentOutOfRangeException("outputCode", "Valid values: 0=Metric, 1=English"); }
 
-            if (outputCode == OutputCodes.InternalEnergy) { result = internalEnergy; return result; }
-            if (outputCode == OutputCodes.Temperature) { result = temperature; return result; }
+            if (outputCode == OutputCodes.InternalEnergy) { return internalEnergy; }
+            if (outputCode == OutputCodes.Temperature) { return temperature; }
 
             double u = UMSConverter.InternalEnergyForInput(internalEnergy, umSystem);
             double t = UMSConverter.TemperatureForInput(temperature, umSystem);
@@ -967,8 +967,8 @@ namespace ZalneRio
             if (umSystem != 0 && umSystem != 1)
             { throw new ArgumentOutOfRangeException("outputCode", "Valid values: 0=Metric, 1=English"); }
 
-            if (outputCode == OutputCodes.SpecificVolume) { result = specificVolume; return result; }
-            if (outputCode == OutputCodes.Temperature) { result = temperature; return result; }
+            if (outputCode == OutputCodes.SpecificVolume) { return specificVolume; }
+            if (outputCode == OutputCodes.Temperature) { return temperature; }
 
             double v = UMSConverter.VolumeForInput(specificVolume, umSystem);
             double t = UMSConverter.TemperatureForInput(temperature, umSystem);
@@ -1086,8 +1086,8 @@ namespace ZalneRio
             if (umSystem != 0 && umSystem != 1)
             { throw new ArgumentOutOfRangeException("outputCode", "Valid values: 0=Metric, 1=English"); }
 
-            if (outputCode == OutputCodes.InternalEnergy) { result = internalEnergy; return result; }
-            if (outputCode == OutputCodes.Pressure) { result = pressure; return result; }
+            if (outputCode == OutputCodes.InternalEnergy) { return internalEnergy; }
+            if (outputCode == OutputCodes.Pressure) { return pressure; }
 
             double u = UMSConverter.InternalEnergyForInput(internalEnergy, umSystem);
             double p = UMSConverter.PressureForInput(pressure, umSystem);
@@ -1262,8 +1262,8 @@ namespace ZalneRio
             if (umSystem != 0 && umSystem != 1)
             { throw new ArgumentOutOfRangeException("outputCode", "Valid values: 0=Metric, 1=English"); }
 
-            if (outputCode == OutputCodes.SpecificVolume) { result = specificVolume; return result; }
-            if (outputCode == OutputCodes.Pressure) { result = pressure; return result; }
+            if (outputCode == OutputCodes.SpecificVolume) { return specificVolume; }
+            if (outputCode == OutputCodes.Pressure) { return pressure; }
 
             double v = UMSConverter.VolumeForInput(specificVolume, umSystem);
             double p = UMSConverter.PressureForInput(pressure, umSystem);
