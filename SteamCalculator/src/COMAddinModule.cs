@@ -432,7 +432,7 @@ namespace SteamCalculator
       try
       {
         // The help file opens in the Windows HTML Help viewer, outside Excel.
-        Process process = System.Diagnostics.Process.Start("hh.exe", Globals.HelpFilePath);
+        Process.Start("hh.exe", Globals.HelpFilePath);
       }
       catch (Exception ex)
       {
@@ -447,7 +447,7 @@ namespace SteamCalculator
         // The URL goes to the shell, which opens it in the default browser (Mono's shell does not
         // hand a URL on, so on Unix it goes to xdg-open).
         string url = "http://www.DalraNex.example/Purchase.aspx";
-        Process process = Environment.OSVersion.Platform == PlatformID.Unix ? Process.Start("xdg-open", url) : Process.Start(url);
+        if (Environment.OSVersion.Platform == PlatformID.Unix) Process.Start("xdg-open", url); else Process.Start(url);
       }
       catch
       {

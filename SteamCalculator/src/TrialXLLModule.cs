@@ -255,7 +255,7 @@ namespace SteamCalculator
                         return x;
                     }
                 }
-                catch (Exception e)
+                catch
                 {
                 }
                 
@@ -276,7 +276,7 @@ namespace SteamCalculator
                         return x;
                     }
                 }
-                catch (Exception e)
+                catch
                 {
                 }
                 
@@ -295,7 +295,7 @@ namespace SteamCalculator
                         return x;
                     }
                 }
-                catch (Exception e)
+                catch
                 {
                 }
                 

@@ -682,7 +682,7 @@ namespace SteamCalculator.UI
 				ParentForm.Hide();
 
 				// Unit system ID 0 means metric; any other value means English.
-				string strUM = Globals.CurrentUMSystemID == 0 ? _function.Parameters[0].UMMetric : _function.Parameters[0].UMEnglish;
+				string strUM = Globals.CurrentUMSystemID == (int)UnitsMeasurementSystems.SI ? _function.Parameters[0].UMMetric : _function.Parameters[0].UMEnglish;
 				Excel.Range r = PickRange("Select the input range for " + _function.Parameters[0].Name + "[" + strUM + "]", "Browse for input range", txtI1Cell.Text);
 				if(r != null) 
 				{
@@ -705,7 +705,7 @@ namespace SteamCalculator.UI
                 //Hide parent so dialog can be seen
                 ParentForm.Hide();
 
-                string strUM = Globals.CurrentUMSystemID == 0 ? _function.Parameters[1].UMMetric : _function.Parameters[1].UMEnglish;
+                string strUM = Globals.CurrentUMSystemID == (int)UnitsMeasurementSystems.SI ? _function.Parameters[1].UMMetric : _function.Parameters[1].UMEnglish;
                 Excel.Range r = PickRange("Select the input range for " + _function.Parameters[1].Name + "[" + strUM + "]", "Browse for input range", txtI2Cell.Text);
                 if (r != null)
                 {
@@ -839,7 +839,7 @@ namespace SteamCalculator.UI
                 // both the Outputs entry and the matching reference text box.
                 int i = (int)b.Tag;
 
-                string strUM = Globals.CurrentUMSystemID == 0 ? _function.Outputs[i].UMMetric : _function.Outputs[i].UMEnglish;
+                string strUM = Globals.CurrentUMSystemID == (int)UnitsMeasurementSystems.SI ? _function.Outputs[i].UMMetric : _function.Outputs[i].UMEnglish;
                 Excel.Range r = PickRange("Select the output range for " + _function.Outputs[i].Name + "[" + strUM + "]", "Browse for otput range", _txtRefCells[i].Text);
 				if(r != null) _txtRefCells[i].Text = r.get_AddressLocal(_missingParam, _missingParam, Excel.XlReferenceStyle.xlA1, _missingParam, _missingParam).ToString(); 
 			}
@@ -958,11 +958,11 @@ namespace SteamCalculator.UI
         public virtual void RefreshUM()
         {
             //Parameter units of measure	
-            string strUMInput1=Globals.CurrentUMSystemID==0 ? _function.Parameters[0].UMMetric : _function.Parameters[0].UMEnglish;
+            string strUMInput1=Globals.CurrentUMSystemID == (int)UnitsMeasurementSystems.SI ? _function.Parameters[0].UMMetric : _function.Parameters[0].UMEnglish;
             if (strUMInput1!="") lblInput1UM.Text="[" + strUMInput1 + "]";
             else lblInput1UM.Text="";          
 
-            string strUMInput2=Globals.CurrentUMSystemID==0 ? _function.Parameters[1].UMMetric : _function.Parameters[1].UMEnglish;
+            string strUMInput2=Globals.CurrentUMSystemID == (int)UnitsMeasurementSystems.SI ? _function.Parameters[1].UMMetric : _function.Parameters[1].UMEnglish;
             if (strUMInput2!="") lblInput2UM.Text="[" + strUMInput2 + "]";
             else lblInput2UM.Text="";
 
@@ -970,7 +970,7 @@ namespace SteamCalculator.UI
             //Set formatting for "Valid input" labels
             string strFormatInput1 = "{0:0.##}";
             string strFormatInput2 = "{0:0.##}";
-            if (Globals.CurrentUMSystemID == 0)
+            if (Globals.CurrentUMSystemID == (int)UnitsMeasurementSystems.SI)
             {
                 // A nonzero minimum below 0.01 in magnitude uses exponent form, e.g. 0.000611
                 // gives "6.11E-04". Otherwise "0.##" would round it to 0. An exact zero keeps
@@ -986,11 +986,11 @@ namespace SteamCalculator.UI
 
 
             //Valid parameter range labels	
-            string strInput1Min = Globals.CurrentUMSystemID == 0 ? String.Format(strFormatInput1, _function.Parameters[0].MinValidMetric) + " " + _function.Parameters[0].UMMetric : String.Format(strFormatInput1, _function.Parameters[0].MinValidEnglish) + " " + _function.Parameters[0].UMEnglish;
+            string strInput1Min = Globals.CurrentUMSystemID == (int)UnitsMeasurementSystems.SI ? String.Format(strFormatInput1, _function.Parameters[0].MinValidMetric) + " " + _function.Parameters[0].UMMetric : String.Format(strFormatInput1, _function.Parameters[0].MinValidEnglish) + " " + _function.Parameters[0].UMEnglish;
 		    // Maximum values always use two-decimal format with no exponent form.
-		    string strInput1Max = Globals.CurrentUMSystemID==0 ? String.Format("{0:0.##}", _function.Parameters[0].MaxValidMetric) + " " + _function.Parameters[0].UMMetric : String.Format("{0:0.##}", _function.Parameters[0].MaxValidEnglish) + " " + _function.Parameters[0].UMEnglish;
-		    string strInput2Min = Globals.CurrentUMSystemID==0 ? String.Format(strFormatInput2, _function.Parameters[1].MinValidMetric) + " " + _function.Parameters[1].UMMetric : String.Format(strFormatInput2, _function.Parameters[1].MinValidEnglish) + " " + _function.Parameters[1].UMEnglish;
-		    string strInput2Max = Globals.CurrentUMSystemID==0 ? String.Format("{0:0.##}", _function.Parameters[1].MaxValidMetric) + " " + _function.Parameters[1].UMMetric : String.Format("{0:0.##}", _function.Parameters[1].MaxValidEnglish) + " " + _function.Parameters[1].UMEnglish;
+		    string strInput1Max = Globals.CurrentUMSystemID == (int)UnitsMeasurementSystems.SI ? String.Format("{0:0.##}", _function.Parameters[0].MaxValidMetric) + " " + _function.Parameters[0].UMMetric : String.Format("{0:0.##}", _function.Parameters[0].MaxValidEnglish) + " " + _function.Parameters[0].UMEnglish;
+		    string strInput2Min = Globals.CurrentUMSystemID == (int)UnitsMeasurementSystems.SI ? String.Format(strFormatInput2, _function.Parameters[1].MinValidMetric) + " " + _function.Parameters[1].UMMetric : String.Format(strFormatInput2, _function.Parameters[1].MinValidEnglish) + " " + _function.Parameters[1].UMEnglish;
+		    string strInput2Max = Globals.CurrentUMSystemID == (int)UnitsMeasurementSystems.SI ? String.Format("{0:0.##}", _function.Parameters[1].MaxValidMetric) + " " + _function.Parameters[1].UMMetric : String.Format("{0:0.##}", _function.Parameters[1].MaxValidEnglish) + " " + _function.Parameters[1].UMEnglish;
 		    
             lblValidInput1.Text = "Values between " + strInput1Min + " and " + strInput1Max + "."; 
 		    lblValidInput2.Text = "Values between " + strInput2Min + " and " + strInput2Max + "."; 
@@ -1000,7 +1000,7 @@ namespace SteamCalculator.UI
             // least Outputs.Count entries.
             for (int i = 0; i < _function.Outputs.Count; i++) 
 			{
-                string strUM = Globals.CurrentUMSystemID == 0 ? _function.Outputs[i].UMMetric : _function.Outputs[i].UMEnglish;
+                string strUM = Globals.CurrentUMSystemID == (int)UnitsMeasurementSystems.SI ? _function.Outputs[i].UMMetric : _function.Outputs[i].UMEnglish;
                 Parameter o = _function.Outputs[i];
                 _txtOutputNames[i].Text = o.Name;
                 if (strUM != "") _txtOutputNames[i].Text += " [" + strUM + "]"; 

@@ -551,9 +551,8 @@ namespace SteamCalculator.UI
             Parameter p = Globals.ParametersDictionary[1].Copy();
             p.MaxValidMetric = 22064;
             // The English limit is derived from the metric one, so only the metric number needs
-            // editing. The argument 1 is the same ID that itmEnglishUM_Click stores for the
-            // English system.
-            p.MaxValidEnglish = ZalneRio.UMSConverter.PressureTo(p.MaxValidMetric, 1);
+            // editing.
+            p.MaxValidEnglish = ZalneRio.UMSConverter.PressureTo(p.MaxValidMetric, (int)ZalneRio.UnitsMeasurementSystems.English);
             f.Parameters.Add(p);
             f.Parameters.Add(Globals.ParametersDictionary[4].Copy());
             for (int i = 0; i < Globals.ParametersDictionary.Count; i++)
@@ -571,7 +570,7 @@ namespace SteamCalculator.UI
             // temperature input, and the English value is converted from the metric value.
             Parameter p1 = Globals.ParametersDictionary[0].Copy();
             p1.MaxValidMetric = 2000;
-            p1.MaxValidEnglish = ZalneRio.UMSConverter.TemperatureTo(p1.MaxValidMetric, 1);
+            p1.MaxValidEnglish = ZalneRio.UMSConverter.TemperatureTo(p1.MaxValidMetric, (int)ZalneRio.UnitsMeasurementSystems.English);
             f.Parameters.Add(p1);
             f.Parameters.Add(Globals.ParametersDictionary[1].Copy());
             for (int i = 0; i < Globals.ParametersDictionary.Count; i++)
@@ -617,7 +616,7 @@ namespace SteamCalculator.UI
             // into this function, and this function's limit would also leak back into SCTP.
             p1 = Globals.ParametersDictionary[0].Copy();
             p1.MaxValidMetric = 373.946;
-            p1.MaxValidEnglish = ZalneRio.UMSConverter.TemperatureTo(p1.MaxValidMetric, 1);
+            p1.MaxValidEnglish = ZalneRio.UMSConverter.TemperatureTo(p1.MaxValidMetric, (int)ZalneRio.UnitsMeasurementSystems.English);
             f.Parameters.Add(p1);
             f.Parameters.Add(Globals.ParametersDictionary[4].Copy());
             for (int i = 0; i < Globals.ParametersDictionary.Count; i++)
@@ -696,9 +695,9 @@ namespace SteamCalculator.UI
         {
             int umSystemID = Globals.CurrentUMSystemID;
             // Only ID 0 counts as metric. Any other stored value is shown and checked as English.
-            itmMetricUM.Checked = umSystemID == 0 ? true : false;
-            itmEnglishUM.Checked = umSystemID == 0 ? false : true;
-            lblUMSystem.Text = umSystemID == 0 ? "Metric" : "English";
+            itmMetricUM.Checked = umSystemID == (int)ZalneRio.UnitsMeasurementSystems.SI;
+            itmEnglishUM.Checked = umSystemID != (int)ZalneRio.UnitsMeasurementSystems.SI;
+            lblUMSystem.Text = umSystemID == (int)ZalneRio.UnitsMeasurementSystems.SI ? "Metric" : "English";
             // RefreshUM is skipped while Init is running. Afterwards every entry in _fctControls
             // must be non-null, or this loop throws.
             if (!_initializing)
@@ -720,14 +719,14 @@ namespace SteamCalculator.UI
         {
             // Persist the choice before SetUM, so the stored option and the refreshed pages agree
             // even if a page refresh throws.
-            Globals.CurrentUMSystemID = 0;
+            Globals.CurrentUMSystemID = (int)ZalneRio.UnitsMeasurementSystems.SI;
             Options.WriteUserOptions();
             SetUM();
         }
 
         private void itmEnglishUM_Click(object sender, EventArgs e)
         {
-            Globals.CurrentUMSystemID = 1;
+            Globals.CurrentUMSystemID = (int)ZalneRio.UnitsMeasurementSystems.English;
             Options.WriteUserOptions();
             SetUM();
         }
