@@ -25,14 +25,14 @@ namespace ZalneRio.IAWPS.Region4
             double[] nk = { 1167.0521452767, -724213.16703206, -17.073846940092, 12020.82470247, -3.2325550322333E+06, 14.91510861353, -4823.2657361591, 405113.40542057, -0.23855557567849, 650.17534844798 };
             double answer = 0.0;
             //Auxiliary values
-            double qai = System.Math.Pow(pSat, 0.25);
-            double ei = qai * qai + nk[2] * qai + nk[5], fi = nk[0] * qai * qai + nk[3] * qai + nk[6], gi = nk[1] * qai * qai + nk[4] * qai + nk[7];
-            // The root is written as 2g / (-f - sqrt(...)) to avoid cancellation; a negative
+            double beta = System.Math.Pow(pSat, 0.25);
+            double E = beta * beta + nk[2] * beta + nk[5], F = nk[0] * beta * beta + nk[3] * beta + nk[6], G = nk[1] * beta * beta + nk[4] * beta + nk[7];
+            // The root is written as 2G / (-F - sqrt(...)) to avoid cancellation; a negative
             // discriminant yields NaN.
-            double di = (2.0 * gi) / (-fi - System.Math.Sqrt(fi * fi - (4 * ei * gi)));
+            double D = (2.0 * G) / (-F - System.Math.Sqrt(F * F - (4 * E * G)));
             // The smaller root of the second quadratic in temperature is taken; the result is in
             // K.
-            answer = (nk[9] + di - System.Math.Sqrt(System.Math.Pow(nk[9] + di, 2) - 4 * (nk[8] + nk[9] * di))) / 2;
+            answer = (nk[9] + D - System.Math.Sqrt(System.Math.Pow(nk[9] + D, 2) - 4 * (nk[8] + nk[9] * D))) / 2;
             return answer;
         }
         #endregion   
