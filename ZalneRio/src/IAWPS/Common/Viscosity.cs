@@ -27,14 +27,14 @@ namespace ZalneRio.IAWPS.Common
 			
 			double s;
 			double MIU = 0;
-			double p = ro / RoRed;
+			double delta = ro / RoRed;
 			double Tau = t / TRed;
 			double MIUlde0 = Math.Sqrt(Tau) /
 				(1 + 0.978197 / Tau + 0.579829 / Math.Pow(Tau, 2) - 0.202354 / Math.Pow(Tau, 3));
 
 			// e and d are zero at the reduced point, so the double sum reduces to F[0,0] there.
 			double e = 1 / Tau - 1;
-			double d = p - 1;
+			double d = delta - 1;
 
 			s = 0;
 			for(int i = 0; i <= 5; i++)
@@ -45,7 +45,7 @@ namespace ZalneRio.IAWPS.Common
 					s += F[i, j] * Math.Pow(e, i) * Math.Pow(d, j);
 				}
 			
-			s = Math.Exp(p*s);
+			s = Math.Exp(delta*s);
 			MIU = MIURed * (MIUlde0 * s);
 			
 			return MIU;
